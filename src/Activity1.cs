@@ -12,7 +12,6 @@ using Android.Speech;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Android.Gms.Common.Apis;
 using Android.Gms.Games;
@@ -54,6 +53,9 @@ namespace StarTrekGameAndroid
         private static int RC_SIGN_IN = 9001;
         public static TextToSpeech textToSpeech;
         public bool m_Result = false;
+        // The Multiplayer activity that voice "one" started; results of the screens it opens from
+        // here are handed on to it.
+        internal Systems.Multiplayer m_Multiplayer;
         Java.Util.Locale lang;
         //this method sets up the google play client, starts the game and prepares text to speech
         protected override void OnCreate(Bundle bundle)
@@ -69,7 +71,6 @@ namespace StarTrekGameAndroid
             googleapiclient = new GoogleApiClient.Builder(this, this, this).AddApi(GamesClass.API).AddScope(GamesClass.ScopeGames).AddConnectionCallbacks(this).AddOnConnectionFailedListener(this).Build();
             StarTrekAndroidGame MyG = new StarTrekAndroidGame(this);
             SetContentView((View)MyG.Services.GetService(typeof(View)));
-            MyG.Run();
             // These settings are applied before the engine reports ready; OnInit sets the language
             // again once it does. Pitch 0.78 is below and rate 1.4 above the normal 1.0.
             textToSpeech = new TextToSpeech(this, this, "com.google.android.tts");
@@ -77,6 +78,8 @@ namespace StarTrekGameAndroid
             textToSpeech.SetLanguage(lang);
             textToSpeech.SetPitch(0.78f);
             textToSpeech.SetSpeechRate((float)1.4);
+            // Runs the game until it exits, so it comes last: the speech engine is ready for it.
+            MyG.Run();
         }
         ///OnInit to set up language, at the this point we dont require anything more than english language
         void TextToSpeech.IOnInitListener.OnInit(OperationResult status)
@@ -155,6 +158,10 @@ namespace StarTrekGameAndroid
                         m_textInput = matches[0];
                     }
                 }
+            }
+            else if (requestCode != RC_SIGN_IN && m_Multiplayer != null)
+            {
+                m_Multiplayer.onActivityResult(requestCode, resultVal, data);
             }
             base.OnActivityResult(requestCode, resultVal, data);
         }

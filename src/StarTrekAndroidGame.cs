@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Util;
-using Android.Graphics;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
@@ -11,23 +10,15 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Audio;
 using Infrastructure.ObjectModel;
-using Infrastructure.ObjectModel.Sprites;
 using Infrastructure.Managers;
 using Infrastructure.ObjectModel.Screens;
-using Infrastructure.Utilities;
 using InvadersAndroidGame.GameObjects.Systems;
-using StarTrekGameAndroid.Services;
 using StarTrekGameAndroid.Systems;
 using StarTrekGameAndroid.GameScreens;
 using StarTrekGameAndroid.GameObjects;
-using StarTrekGameAndroid.GameObjects.Backgrounds;
-using StarTrekGameAndroid.GameObjects.SharedObjects;
-using StarTrekGameAndroid.GameObjects.HUDS;
-using StarTrekGameAndroid.GameObjects.Sprites;
 
 namespace StarTrekGameAndroid
 {

@@ -12,13 +12,10 @@ namespace StarTrekGameAndroid.GameScreens
 
     using Infrastructure.ObjectModel;
     using Infrastructure.ObjectModel.Screens;
-    using Infrastructure.ServiceInterfaces;
-    using Infrastructure.Services;
 
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Audio;
     using Microsoft.Xna.Framework.Content;
-    using Microsoft.Xna.Framework.GamerServices;
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Input;
     using Microsoft.Xna.Framework.Input.Touch;
@@ -306,6 +303,7 @@ namespace StarTrekGameAndroid.GameScreens
                 Activity1.NavigationBridge.FinishedNavigating = delegate(object multiplayer)
                 {
                     Multiplayer m = (Multiplayer)multiplayer;
+                    (m_Game as StarTrekAndroidGame).m_MainActivity.m_Multiplayer = m_Multiplayer = m;
                     (multiplayer as Multiplayer).m_Game = this.m_Game;
                     (multiplayer as Multiplayer).m_PlayScreen = this;
                 };

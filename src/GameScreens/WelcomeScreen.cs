@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Infrastructure.ObjectModel.Screens;
 using Infrastructure.ObjectModel;
-using Infrastructure.ServiceInterfaces;
 using StarTrekGameAndroid.GameObjects;
 using StarTrekGameAndroid.GameObjects.Spaceships;
 

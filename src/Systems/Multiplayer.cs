@@ -4,7 +4,6 @@
 
  using Android.App;
  using Android.Content;
- using Android.Graphics;
  using Android.Gms.Common;
  using Android.Gms.Common.Apis;
  using Android.Gms.Games;
@@ -71,6 +70,7 @@ namespace StarTrekGameAndroid.Systems
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            Activity1.NavigationBridge.FinishedNavigating(this);
         }
 
          // Returns a new room config builder with common settings added

@@ -1,7 +1,6 @@
 using System;
 using Android.OS;
 using Infrastructure.ObjectModel.Screens;
-using Infrastructure.ServiceInterfaces;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using StarTrekGameAndroid.GameScreens;

@@ -3,10 +3,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Asteroid = StarTrekGameAndroid.GameObjects.Items.Asteroid;
 
-using Infrastructure.DataStructures;
 using Infrastructure.ObjectModel.Screens;
 using Infrastructure.ObjectModel;
-using Infrastructure.ServiceInterfaces;
 using StarTrekGameAndroid.GameObjects.Items;
 using StarTrekGameAndroid.GameScreens;
 namespace StarTrekGameAndroid.GameObjects.Items

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using StarTrekGameAndroid.GameScreens;
 using StarTrekGameAndroid.Systems;
-using StarTrekGameAndroid.Systems.Campaign;
 using Infrastructure.ObjectModel.Screens;
 
 namespace StarTrekGameAndroid.GameObjects.Items

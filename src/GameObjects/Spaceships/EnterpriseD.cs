@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Infrastructure.ObjectModel;
 using Infrastructure.ObjectModel.Screens;
-using Infrastructure.ServiceInterfaces;
-using Infrastructure.ServiceInterfaces.Utils;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
