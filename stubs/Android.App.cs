@@ -49,6 +49,7 @@ namespace Android.App
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
+        protected virtual void OnPause() { }
         protected virtual void OnStop() { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 
@@ -75,6 +76,7 @@ namespace Android.App
                 return;
             }
             Activity activity = (Activity)Activator.CreateInstance(intent.Component, true);
+            PhoneScreen.Say("activity", activity.GetType().Name + " started");
             activity.OnCreate(null);
             activity.OnStart();
             activity.OnResume();
@@ -83,28 +85,37 @@ namespace Android.App
         /// <summary>Opens the screen that the intent names and hands its answer to OnActivityResult.</summary>
         public void StartActivityForResult(Intent intent, int requestCode)
         {
-            Intent data = null;
-            Result result;
             if (intent.Screen != null)
             {
-                (result, data) = intent.Screen();
+                ShowScreenForResult(requestCode, intent.Screen);
             }
             else if (intent.Action == Android.Speech.RecognizerIntent.ActionRecognizeSpeech)
             {
-                string phrase = PhoneScreen.Ask("speech", intent.Extras.Get(Android.Speech.RecognizerIntent.ExtraPrompt) + ": say a phrase");
-                result = phrase == null ? Result.Canceled : Result.Ok;
-                data = new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults,
-                    string.IsNullOrEmpty(phrase) ? new List<string>() : new List<string> { phrase });
+                ShowScreenForResult(requestCode, () =>
+                {
+                    string phrase = PhoneScreen.Ask("speech", intent.Extras.Get(Android.Speech.RecognizerIntent.ExtraPrompt) + ": say a phrase");
+                    Intent data = new Intent().PutStringArrayListExtra(Android.Speech.RecognizerIntent.ExtraResults,
+                        string.IsNullOrEmpty(phrase) ? new List<string>() : new List<string> { phrase });
+                    return (phrase == null ? Result.Canceled : Result.Ok, data);
+                });
             }
             else
             {
                 StartActivity(intent);
-                return;
             }
-            DeliverResult(requestCode, result, data);
         }
 
-        internal void DeliverResult(int requestCode, Result result, Intent data) => OnActivityResult(requestCode, result, data);
+        /// <summary>
+        /// A screen over this activity: the activity is paused while it shows, gets its answer, and
+        /// is resumed.
+        /// </summary>
+        internal void ShowScreenForResult(int requestCode, Func<(Result, Intent)> screen)
+        {
+            OnPause();
+            (Result result, Intent data) = screen();
+            OnActivityResult(requestCode, result, data);
+            OnResume();
+        }
 
         public void FinishActivity(int requestCode) => PhoneScreen.Say("activity", "screen " + requestCode + " closed");
 
@@ -130,8 +141,8 @@ namespace Android.App
     {
         private string m_Title = "";
         private string m_Message = "";
-        private readonly SortedDictionary<int, (string Label, EventHandler<DialogClickEventArgs> Click)> m_Buttons =
-            new SortedDictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
+        private readonly Dictionary<int, (string Label, EventHandler<DialogClickEventArgs> Click)> m_Buttons =
+            new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
 
         public void SetTitle(string title) => m_Title = title;
         public void SetMessage(string message) => m_Message = message;

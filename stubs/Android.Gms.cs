@@ -30,9 +30,12 @@ namespace Android.Gms.Common
         /// <summary>The sign-in screen: "yes" signs the player in and answers Ok, anything else Canceled.</summary>
         public void StartResolutionForResult(Activity activity, int requestCode)
         {
-            bool yes = string.Equals(PhoneScreen.Ask("play games", "sign in? (yes/no)")?.Trim(), "yes", StringComparison.OrdinalIgnoreCase);
-            Games.GamesClass.SignedIn |= yes;
-            activity.DeliverResult(requestCode, yes ? Result.Ok : Result.Canceled, null);
+            activity.ShowScreenForResult(requestCode, () =>
+            {
+                bool yes = string.Equals(PhoneScreen.Ask("play games", "sign in? (yes/no)")?.Trim(), "yes", StringComparison.OrdinalIgnoreCase);
+                Games.GamesClass.SignedIn |= yes;
+                return (yes ? Result.Ok : Result.Canceled, null);
+            });
         }
     }
 

@@ -22,6 +22,14 @@ namespace Microsoft.Xna.Framework
             game.Components.Add(new MouseTouch(game));
             base.SetContentView(view);
         }
+
+        /// <summary>A screen over the game takes the touch screen: the fingers on it are lifted.</summary>
+        protected override void OnPause()
+        {
+            base.OnPause();
+            object touchPanel = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MouseTouch.Game.Window);
+            touchPanel.GetType().GetMethod("ReleaseAllTouches", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(touchPanel, null);
+        }
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ using Infrastructure.ObjectModel;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using StarTrekGameAndroid;
+using StarTrekGameAndroid.GameObjects.Items;
 using StarTrekGameAndroid.GameScreens;
 using StarTrekGameAndroid.Systems;
 using Xunit;
@@ -25,10 +26,16 @@ namespace StarTrekGameAndroid.Tests
     /// belongs to the thread that made it). The console is the phone's screen: what the user types
     /// is given up front, and what the phone shows is read back.
     /// </summary>
-    internal sealed class Phone : IDisposable
+    internal sealed class Phone
     {
         private static readonly BlockingCollection<Action> s_Work = new BlockingCollection<Action>();
         private static readonly Thread s_GameThread = new Thread(() => { foreach (Action work in s_Work.GetConsumingEnumerable()) work(); }) { IsBackground = true };
+
+        /// <summary>
+        /// Every game made stays referenced to the end of the run: disposing one shuts the engine's
+        /// sound down for the whole process, and a game finalized off the game thread crashes GL.
+        /// </summary>
+        private static readonly List<Microsoft.Xna.Framework.Game> s_Games = new List<Microsoft.Xna.Framework.Game>();
 
         private readonly StringWriter m_Screen = new StringWriter();
         private readonly Clock m_Clock;
@@ -62,6 +69,7 @@ namespace StarTrekGameAndroid.Tests
             Activity = new Activity1();
             Activity1.googleapiclient = new GoogleApiClient.Builder(Activity, Activity, Activity).AddApi(GamesClass.API).AddScope(GamesClass.ScopeGames).Build();
             Game = new StarTrekAndroidGame(Activity);
+            Keep(Game);
             Activity.SetContentView(null);
             Activity1.textToSpeech = new TextToSpeech(Activity, Activity, "com.google.android.tts");
             m_Clock = new Clock(Game);
@@ -110,6 +118,25 @@ namespace StarTrekGameAndroid.Tests
         /// <summary>A finger on the screen, fed in as the stand-in feeds the mouse.</summary>
         public static void Touch(TouchLocationState i_State, Vector2 i_Position) => MouseTouch.Feed(i_State, i_Position);
 
+        /// <summary>A finger put on a sprite's centre and dragged by an offset; it stays down.</summary>
+        public Vector2 Drag(Sprite i_Sprite, Vector2 i_Offset)
+        {
+            Vector2 finger = i_Sprite.Position + new Vector2(i_Sprite.Width, i_Sprite.Height) / 2;
+            Touch(TouchLocationState.Pressed, finger);
+            Frames(1);
+            Touch(TouchLocationState.Moved, finger + i_Offset);
+            Frames(2);
+            return finger + i_Offset;
+        }
+
+        /// <summary>A phrase said to the ship's computer (the voice band's own path, less the tap).</summary>
+        public void Command(string i_Phrase, string i_Answers = "")
+        {
+            Console.SetIn(new StringReader(i_Phrase + "\n" + i_Answers));
+            Activity.Voice();
+            Frames(1);
+        }
+
         /// <summary>A tap: down, held one frame, moved in place, up.</summary>
         public void Tap(Vector2 i_Position)
         {
@@ -136,12 +163,36 @@ namespace StarTrekGameAndroid.Tests
             return console.Position + new Vector2(console.Width * i_X, console.Height * i_Y);
         }
 
+        /// <summary>The active screen's components of one kind.</summary>
+        public List<T> Components<T>() =>
+            ((List<GameComponent>)typeof(Infrastructure.ObjectModel.Screens.GameScreen).GetField("m_Components", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Screen)).OfType<T>().ToList();
+
+        /// <summary>Takes the asteroids that came in away, and brings one in, standing still, at a place.</summary>
+        public Asteroid OnlyAsteroidAt(Vector2 i_TopLeft)
+        {
+            foreach (Asteroid asteroid in Components<Asteroid>()) asteroid.Dispose();
+            Screen.m_AsteroidField.generateRandomIncomingAsteroids();
+            Asteroid placed = Components<Asteroid>().Single();
+            placed.Position = i_TopLeft;
+            placed.Velocity = Vector2.Zero;
+            return placed;
+        }
+
+        /// <summary>A sprite on the screen drawn at the size of its own 4 x 4 texture.</summary>
+        public Sprite PixelSprite(Vector2 i_Position)
+        {
+            Sprite sprite = new Sprite(@"InGameObjects\Weapons\Torpedos\PhotonTorpedo", Game);
+            Screen.Add(sprite);
+            sprite.Texture = new Microsoft.Xna.Framework.Graphics.Texture2D(Game.GraphicsDevice, 4, 4);
+            sprite.Scales = new Vector2(4 / sprite.WidthBeforeScale, 4 / sprite.HeightBeforeScale);
+            sprite.Position = i_Position;
+            return sprite;
+        }
+
         public Sprite Sprite(string i_FieldName) =>
             (Sprite)typeof(PlayScreen).GetField(i_FieldName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(Screen);
 
-        public void Dispose()
-        {
-        }
+        public static void Keep(Microsoft.Xna.Framework.Game i_Game) => s_Games.Add(i_Game);
 
         private class Clock : GameComponent
         {
