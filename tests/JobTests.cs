@@ -30,12 +30,16 @@ namespace StarTrekGameAndroid.Tests
                 Microsoft.Xna.Framework.Game earlier = MouseTouch.Game;
                 StarTrekAndroidGame game = null;
                 PlayScreen play = null;
+                Android.Speech.Tts.TextToSpeech speech = null;
+                int asteroids = 0;
                 Thread player = new Thread(() =>
                 {
                     // The player looks at the screen once the game has loaded and run for a while, then exits it.
                     while (MouseTouch.Game == earlier || (game = MouseTouch.Game as StarTrekAndroidGame)?.GameSounds == null) Thread.Sleep(50);
                     Thread.Sleep(500);
                     play = (PlayScreen)game.m_ScreensMananger.ActiveScreen;
+                    speech = Activity1.textToSpeech;
+                    asteroids = Phone.Components<Asteroid>(play).Count;
                     game.Exit();
                 });
                 player.Start();
@@ -47,7 +51,9 @@ namespace StarTrekGameAndroid.Tests
                 Assert.Equal(new[] { "[activity] Activity1 started", "[play games] sign in? (yes/no)", "[log] E/Error: Unable to sign in" }, lines.Take(3));
                 Activity1 activity = (Activity1)Microsoft.Xna.Framework.Game.Activity;
                 Assert.Same(activity, game.m_MainActivity);
-                Assert.NotNull(Activity1.textToSpeech);
+                Assert.NotNull(speech);
+                Assert.NotEqual(Android.Views.StatusBarVisibility.Visible, activity.Window.DecorView.SystemUiVisibility);
+                Assert.Equal(2, asteroids);
                 Assert.False(Activity1.googleapiclient.IsConnected);
                 Viewport viewport = game.GraphicsDevice.Viewport;
                 Assert.Equal(new Vector2(viewport.Width / 2f, viewport.Height / 2f), play.m_EnterpriseD.Position);
@@ -209,9 +215,15 @@ namespace StarTrekGameAndroid.Tests
                 ship.m_isTorpedo = false;
                 ship.m_isBeamPhaser = false;
 
-                Asteroid crystal = phone.OnlyAsteroidAt(ship.Position + new Vector2(2, -150));
-                crystal.m_isDestroyedAndContainsResource = true;
-                crystal.Scales = new Vector2(.5f, .17f) * phone.Game.scaleToScreenResolution();
+                Asteroid CrystalAbove()
+                {
+                    Asteroid broken = phone.OnlyAsteroidAt(ship.Position + new Vector2(2, -150));
+                    broken.m_isDestroyedAndContainsResource = true;
+                    broken.Scales = new Vector2(.5f, .17f) * phone.Game.scaleToScreenResolution();
+                    return broken;
+                }
+
+                Asteroid crystal = CrystalAbove();
                 Vector2 finger = phone.Drag(stick, new Vector2(0, -60));
                 Assert.True(phone.FramesUntil(() => crystal.Velocity.Y > 0, 1));
                 Assert.True(phone.FramesUntil(() => !crystal.Visible, 4));
@@ -222,9 +234,7 @@ namespace StarTrekGameAndroid.Tests
                 Phone.Touch(TouchLocationState.Released, finger);
                 phone.Frames(2);
                 ship.m_Hull = 50;
-                crystal = phone.OnlyAsteroidAt(ship.Position + new Vector2(2, -150));
-                crystal.m_isDestroyedAndContainsResource = true;
-                crystal.Scales = new Vector2(.5f, .17f) * phone.Game.scaleToScreenResolution();
+                crystal = CrystalAbove();
                 typeof(Asteroid).GetField("m_DilithiumType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(crystal, 2);
                 phone.Drag(stick, new Vector2(0, -60));
                 Assert.True(phone.FramesUntil(() => !crystal.Visible, 4));

@@ -85,6 +85,7 @@ namespace StarTrekGameAndroid.Tests
             GamesClass.SignedIn = i_SignedIn;
             GamesClass.Leaderboards.BestScores.Clear();
             Activity1.connectionBool = false;
+            Activity1.textToSpeech = null;
             Activity1.mSignInClicked = false;
             TouchTwinStick.updateRightStick = true;
         }
@@ -164,8 +165,10 @@ namespace StarTrekGameAndroid.Tests
         }
 
         /// <summary>The active screen's components of one kind.</summary>
-        public List<T> Components<T>() =>
-            ((List<GameComponent>)typeof(Infrastructure.ObjectModel.Screens.GameScreen).GetField("m_Components", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Screen)).OfType<T>().ToList();
+        public List<T> Components<T>() => Components<T>(Screen);
+
+        public static List<T> Components<T>(Infrastructure.ObjectModel.Screens.GameScreen i_Screen) =>
+            ((List<GameComponent>)typeof(Infrastructure.ObjectModel.Screens.GameScreen).GetField("m_Components", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(i_Screen)).OfType<T>().ToList();
 
         /// <summary>Takes the asteroids that came in away, and brings one in, standing still, at a place.</summary>
         public Asteroid OnlyAsteroidAt(Vector2 i_TopLeft)
