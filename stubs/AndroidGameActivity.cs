@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework
         /// <summary>The game's view is the engine's window; the mouse plays the finger on it.</summary>
         public override void SetContentView(View view)
         {
-            Game game = MouseTouch.Game;
+            Game game = MouseTouch.RunningGame;
             game.Components.Add(new MouseTouch(game));
             base.SetContentView(view);
         }
@@ -27,7 +27,7 @@ namespace Microsoft.Xna.Framework
         protected override void OnPause()
         {
             base.OnPause();
-            object touchPanel = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MouseTouch.Game.Window);
+            object touchPanel = typeof(GameWindow).GetField("TouchPanelState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MouseTouch.RunningGame.Window);
             touchPanel.GetType().GetMethod("ReleaseAllTouches", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(touchPanel, null);
         }
     }
@@ -47,7 +47,7 @@ namespace Microsoft.Xna.Framework
         public MouseTouch(Game game) : base(game) { }
 
         /// <summary>The engine's running game.</summary>
-        internal static new Game Game =>
+        internal static Game RunningGame =>
             (Game)typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         internal static void Feed(TouchLocationState state, Vector2 position) =>

@@ -27,7 +27,7 @@ namespace StarTrekGameAndroid.Tests
             {
                 StringWriter screen = new StringWriter();
                 Phone.ResetPhone("no\n", false, screen);
-                Microsoft.Xna.Framework.Game earlier = MouseTouch.Game;
+                Microsoft.Xna.Framework.Game earlier = MouseTouch.RunningGame;
                 StarTrekAndroidGame game = null;
                 PlayScreen play = null;
                 Android.Speech.Tts.TextToSpeech speech = null;
@@ -35,7 +35,7 @@ namespace StarTrekGameAndroid.Tests
                 Thread player = new Thread(() =>
                 {
                     // The player looks at the screen once the game has loaded and run for a while, then exits it.
-                    while (MouseTouch.Game == earlier || (game = MouseTouch.Game as StarTrekAndroidGame)?.GameSounds == null) Thread.Sleep(50);
+                    while (MouseTouch.RunningGame == earlier || (game = MouseTouch.RunningGame as StarTrekAndroidGame)?.GameSounds == null) Thread.Sleep(50);
                     Thread.Sleep(500);
                     play = (PlayScreen)game.m_ScreensMananger.ActiveScreen;
                     speech = Activity1.textToSpeech;
