@@ -186,7 +186,7 @@ namespace StarTrekGameAndroid.Tests
                 Torpedo torpedo = ship.m_Torpedos.Last();
                 Assert.True(torpedo.Velocity.Y < 0 && Math.Abs(torpedo.Velocity.X) < 0.01f);
                 Assert.True(phone.FramesUntil(() => phone.Game.m_Score == 1, 1));
-                Assert.DoesNotContain(asteroid, phone.Components<Asteroid>());
+                Assert.False(asteroid.Visible);
 
                 Phone.Touch(TouchLocationState.Released, forward);
                 phone.Frames(1);
@@ -251,17 +251,17 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone();
                 PlayScreen play = phone.Screen;
                 EnterpriseD ship = play.m_EnterpriseD;
-                phone.OnlyAsteroidAt(Vector2.Zero).Dispose();
-                Assert.True(phone.FramesUntil(() => phone.Components<Asteroid>().Count > 0, 9));
+                Phone.TakeAway(phone.OnlyAsteroidAt(Vector2.Zero));
+                Assert.True(phone.FramesUntil(() => phone.Asteroids.Count > 0, 9));
                 Assert.InRange(phone.Time.TotalSeconds, 7.75, 8.1);
-                Assert.InRange(phone.Components<Asteroid>().Count, 1, 4);
+                Assert.InRange(phone.Asteroids.Count, 1, 4);
 
                 phone.OnlyAsteroidAt(ship.Position - new Vector2(10, 10));
                 phone.Frames(1);
                 Assert.Equal(100 - 100f / 3, ship.m_Hull, 2);
                 Assert.True(phone.Shows("[vibrate] 300 ms"));
                 Assert.NotEmpty(phone.Components<Explosion>());
-                Assert.Empty(phone.Components<Asteroid>());
+                Assert.Empty(phone.Asteroids);
                 Assert.Equal(2f / 3 * phone.Game.scaleToScreenResolution().X, play.m_HullMeter.Scales.X, 3);
                 Assert.DoesNotContain(phone.ScreenLines, line => line.StartsWith("[speech]"));
 
@@ -281,18 +281,19 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone();
                 PlayScreen play = phone.Screen;
                 EnterpriseD ship = play.m_EnterpriseD;
-                phone.OnlyAsteroidAt(Vector2.Zero).Dispose();
+                Phone.TakeAway(phone.OnlyAsteroidAt(Vector2.Zero));
                 phone.Game.m_Score = 5;
                 ship.m_Hull = 0;
-                phone.Frames(1);
-                List<Sprite> sprites = phone.Components<Sprite>();
-                Assert.DoesNotContain(phone.Sprite("m_ComputerConsole"), sprites);
-                Assert.DoesNotContain(play.m_WeaponControls, sprites);
-                Assert.DoesNotContain(play.m_HullMeter, sprites);
-                Assert.DoesNotContain(ship, sprites);
-
                 TimeSpan destroyed = phone.Time;
-                Assert.True(phone.FramesUntil(() => !ship.Visible, 4));
+                phone.Frames(1);
+                Assert.False(phone.Sprite("m_ComputerConsole").Visible || play.m_WeaponControls.Visible || play.m_HullMeter.Visible);
+
+                // The burning ship stays drawn, with explosions over it, until the big explosion.
+                Assert.True(phone.FramesUntil(() => (phone.Time - destroyed).TotalSeconds > 2.8, 4));
+                Assert.True(ship.Visible && phone.Components<Sprite>().Contains(ship));
+                RotatedRectangle hull = ship.m_ShipRotatedRectangle;
+                Assert.Contains(phone.Components<Explosion>(), explosion => explosion.Visible && new Rectangle(hull.X, hull.Y, hull.Width, hull.Height).Contains(explosion.Position));
+                Assert.True(phone.FramesUntil(() => !ship.Visible, 1));
                 Assert.InRange((phone.Time - destroyed).TotalSeconds, 2.9, 3.2);
                 Assert.InRange(phone.ScreenLines.Count(line => line == "[vibrate] 500 ms"), 10, 12);
                 Assert.Contains(phone.Components<Explosion>(), explosion => explosion.Scales.X == 10 * phone.Game.scaleToScreenResolution().X);
@@ -453,8 +454,6 @@ namespace StarTrekGameAndroid.Tests
                 phone.Screen.Add(target);
                 collisions.OnCollision(projectile, target);
                 Assert.False(projectile.Visible || target.Visible);
-                Assert.DoesNotContain(projectile, phone.Components<Sprite>());
-                Assert.DoesNotContain(target, phone.Components<Sprite>());
                 collisions.OnCollision("not a sprite", 42);
 
                 Sprite collided = phone.PixelSprite(new Vector2(0, 0));

@@ -170,12 +170,23 @@ namespace StarTrekGameAndroid.Tests
         public static List<T> Components<T>(Infrastructure.ObjectModel.Screens.GameScreen i_Screen) =>
             ((List<GameComponent>)typeof(Infrastructure.ObjectModel.Screens.GameScreen).GetField("m_Components", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(i_Screen)).OfType<T>().ToList();
 
+        /// <summary>The asteroids the player sees: a broken one stays on the screen, hidden.</summary>
+        public List<Asteroid> Asteroids => Components<Asteroid>().Where(asteroid => asteroid.Visible).ToList();
+
+        /// <summary>Takes a sprite away as the game does: hidden and disabled, then disposed.</summary>
+        public static void TakeAway(Sprite i_Sprite)
+        {
+            i_Sprite.Visible = false;
+            i_Sprite.Enabled = false;
+            i_Sprite.Dispose();
+        }
+
         /// <summary>Takes the asteroids that came in away, and brings one in, standing still, at a place.</summary>
         public Asteroid OnlyAsteroidAt(Vector2 i_TopLeft)
         {
-            foreach (Asteroid asteroid in Components<Asteroid>()) asteroid.Dispose();
+            Asteroids.ForEach(TakeAway);
             Screen.m_AsteroidField.generateRandomIncomingAsteroids();
-            Asteroid placed = Components<Asteroid>().Single();
+            Asteroid placed = Asteroids.Single();
             placed.Position = i_TopLeft;
             placed.Velocity = Vector2.Zero;
             return placed;

@@ -91,10 +91,10 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone();
                 Viewport view = phone.Game.GraphicsDevice.Viewport;
                 Vector2 scale = phone.Game.scaleToScreenResolution();
-                phone.OnlyAsteroidAt(Vector2.Zero).Dispose();
+                Phone.TakeAway(phone.OnlyAsteroidAt(Vector2.Zero));
                 for (int i = 0; i < 60; i++) phone.Screen.m_AsteroidField.generateRandomIncomingAsteroids();
                 HashSet<string> edges = new HashSet<string>();
-                foreach (Asteroid asteroid in phone.Components<Asteroid>())
+                foreach (Asteroid asteroid in phone.Asteroids)
                 {
                     (string Edge, Vector2 Inward, float Scale) side =
                         asteroid.Position.X <= -asteroid.Width ? ("left", Vector2.UnitX, scale.X)

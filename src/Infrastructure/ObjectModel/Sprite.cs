@@ -1,4 +1,3 @@
-using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -19,8 +18,6 @@ namespace Infrastructure.ObjectModel
         {
             m_AssetName = i_AssetName;
         }
-
-        public event EventHandler Disposed;
 
         public Texture2D Texture { get; set; }
         public Rectangle SourceRectangle { get; set; }
@@ -72,12 +69,6 @@ namespace Infrastructure.ObjectModel
         protected virtual void InitSourceRectangle()
         {
             SourceRectangle = new Rectangle(0, 0, Texture.Width, Texture.Height);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            base.Dispose(disposing);
-            Disposed?.Invoke(this, EventArgs.Empty);
         }
 
         public override void Draw(GameTime gameTime)

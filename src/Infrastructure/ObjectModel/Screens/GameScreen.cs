@@ -7,6 +7,8 @@ namespace Infrastructure.ObjectModel.Screens
     /// <summary>
     /// A screen of components. Once the screen has begun initializing, a component added to it is
     /// initialized at once, so callers can read its size right after Add; none is initialized twice.
+    /// A component stays on the screen until the screen is cleared, even once disposed: only enabled
+    /// ones are updated and only visible ones drawn.
     /// </summary>
     public class GameScreen : DrawableGameComponent
     {
@@ -21,11 +23,9 @@ namespace Infrastructure.ObjectModel.Screens
 
         public ScreensMananger ScreensManager { get; set; }
 
-        public void Add(Sprite i_Component)
+        public void Add(GameComponent i_Component)
         {
             m_Components.Add(i_Component);
-            // A disposed component leaves the screen.
-            i_Component.Disposed += (sender, args) => m_Components.Remove(i_Component);
             if (m_IsInitializing)
             {
                 initializeComponent(i_Component);
