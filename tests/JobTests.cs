@@ -251,7 +251,7 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone();
                 PlayScreen play = phone.Screen;
                 EnterpriseD ship = play.m_EnterpriseD;
-                Phone.TakeAway(phone.OnlyAsteroidAt(Vector2.Zero));
+                phone.Asteroids.ForEach(Phone.TakeAway);
                 Assert.True(phone.FramesUntil(() => phone.Asteroids.Count > 0, 9));
                 Assert.InRange(phone.Time.TotalSeconds, 7.75, 8.1);
                 Assert.InRange(phone.Asteroids.Count, 1, 4);
@@ -281,7 +281,7 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone();
                 PlayScreen play = phone.Screen;
                 EnterpriseD ship = play.m_EnterpriseD;
-                Phone.TakeAway(phone.OnlyAsteroidAt(Vector2.Zero));
+                phone.Asteroids.ForEach(Phone.TakeAway);
                 phone.Game.m_Score = 5;
                 ship.m_Hull = 0;
                 TimeSpan destroyed = phone.Time;

@@ -91,7 +91,7 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone();
                 Viewport view = phone.Game.GraphicsDevice.Viewport;
                 Vector2 scale = phone.Game.scaleToScreenResolution();
-                Phone.TakeAway(phone.OnlyAsteroidAt(Vector2.Zero));
+                phone.Asteroids.ForEach(Phone.TakeAway);
                 for (int i = 0; i < 60; i++) phone.Screen.m_AsteroidField.generateRandomIncomingAsteroids();
                 HashSet<string> edges = new HashSet<string>();
                 foreach (Asteroid asteroid in phone.Asteroids)
