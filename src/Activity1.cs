@@ -210,12 +210,12 @@ namespace StarTrekGameAndroid
                 mSignInClicked = false;
                 mResolvingConnectionFailure = true;
             }
-            // A started resolution reports back to OnActivityResult under RC_SIGN_IN.
+            // A started resolution reports back to OnActivityResult under RC_SIGN_IN, which clears
+            // the flag; when none starts, it is cleared here.
             if (!resolveConnectionFailure(this, googleapiclient, conResult, RC_SIGN_IN, "There was an issue with signin. Please try again later."))
             {
-                return;
+                mResolvingConnectionFailure = false;
             }
-            mResolvingConnectionFailure = false;
         }
         /// <summary>
         /// Returns true only when a resolution activity was started; false after an error dialog,

@@ -134,7 +134,12 @@ namespace Android.App
 
     public class Dialog
     {
+        public event EventHandler CancelEvent;
+
         public virtual void Show() { }
+
+        /// <summary>Closes the dialog as the back button does, telling its cancel listeners.</summary>
+        public void Cancel() => CancelEvent?.Invoke(this, EventArgs.Empty);
     }
 
     public class AlertDialog : Dialog
@@ -149,7 +154,7 @@ namespace Android.App
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => m_Buttons[-1] = (text, handler);
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => m_Buttons[-2] = (text, handler);
 
-        /// <summary>Prints the dialog and presses the button whose label the user types; anything else dismisses it.</summary>
+        /// <summary>Prints the dialog and presses the button whose label the user types; anything else cancels it.</summary>
         public override void Show()
         {
             PhoneScreen.Say("dialog", m_Title + ": " + m_Message.Replace("\r\n", " / "));
@@ -165,6 +170,7 @@ namespace Android.App
                 }
             }
             PhoneScreen.Say("dialog", "dismissed");
+            Cancel();
         }
 
         public class Builder

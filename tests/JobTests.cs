@@ -217,7 +217,8 @@ namespace StarTrekGameAndroid.Tests
 
                 Asteroid CrystalAbove()
                 {
-                    Asteroid broken = phone.OnlyAsteroidAt(ship.Position + new Vector2(2, -150));
+                    // Left of the ship's centre line, inside the beam's width on that side.
+                    Asteroid broken = phone.OnlyAsteroidAt(ship.Position + new Vector2(-30, -150));
                     broken.m_isDestroyedAndContainsResource = true;
                     broken.Scales = new Vector2(.5f, .17f) * phone.Game.scaleToScreenResolution();
                     return broken;
@@ -296,7 +297,10 @@ namespace StarTrekGameAndroid.Tests
                 Assert.True(phone.FramesUntil(() => !ship.Visible, 1));
                 Assert.InRange((phone.Time - destroyed).TotalSeconds, 2.9, 3.2);
                 Assert.InRange(phone.ScreenLines.Count(line => line == "[vibrate] 500 ms"), 10, 12);
-                Assert.Contains(phone.Components<Explosion>(), explosion => explosion.Scales.X == 10 * phone.Game.scaleToScreenResolution().X);
+                Explosion big = phone.Components<Explosion>().Single(explosion => explosion.Scales.X == 10 * phone.Game.scaleToScreenResolution().X);
+                int frame = big.SourceRectangle.X;
+                Assert.True(phone.FramesUntil(() => big.SourceRectangle.X != frame, 1));
+                Assert.Equal(frame + big.SourceRectangle.Width, big.SourceRectangle.X);
 
                 Assert.True(phone.FramesUntil(() => phone.Screen != play, 4));
                 Assert.InRange((phone.Time - destroyed).TotalSeconds, 5.9, 6.2);
@@ -338,6 +342,8 @@ namespace StarTrekGameAndroid.Tests
                 phone.Command("help", "ok\n");
                 Assert.Contains(phone.ScreenLines, line => line.StartsWith("[dialog] Voice Commands: Leaderboard / Scores"));
                 Assert.True(play.Enabled);
+                phone.Command("help");
+                Assert.True(play.Enabled);
                 phone.Command("install voice", "install\n");
                 Assert.True(phone.Shows("[activity] no screen for android.speech.tts.engine.INSTALL_TTS_DATA"));
                 phone.Command("scores", "cancel\n");
@@ -371,6 +377,8 @@ namespace StarTrekGameAndroid.Tests
             Phone.Run(() =>
             {
                 Phone phone = new Phone("no\n");
+                phone.Command("leaderboard");
+                Assert.True(phone.Screen.Enabled);
                 phone.Command("leaderboard", "login\nyes\n");
                 Assert.Contains("[dialog] buttons: Login | Cancel", phone.ScreenLines);
                 Assert.True(Activity1.googleapiclient.IsConnected);
@@ -411,7 +419,27 @@ namespace StarTrekGameAndroid.Tests
                 phone.Command("one", "carol\n");
                 room = phone.ScreenLines.Last(line => line.Contains(" created: ")).Split(' ')[3];
                 Assert.True(phone.Shows("[play games] left room " + room));
+
+                // Once the opponent connects, the game starts and the opponent gets the start command.
+                OpponentConnectedRoom connected = new OpponentConnectedRoom();
+                multiplayer = phone.Activity.m_Multiplayer;
+                multiplayer.OnConnectedToRoom(connected);
+                multiplayer.OnPeersConnected(connected, new List<string> { "p_dave" });
+                Assert.Equal(10000, phone.Game.m_Score);
+                Assert.True(phone.Shows("[play games] no peer p_dave to send to") && phone.Activity.IsFinishing);
             });
+        }
+
+        private class OpponentConnectedRoom : Android.Gms.Games.MultiPlayer.RealTime.IRoom
+        {
+            public string RoomId => "room_dave";
+            public IList<Android.Gms.Games.MultiPlayer.IParticipant> Participants { get; } = new List<Android.Gms.Games.MultiPlayer.IParticipant> { new Participant("p_me"), new Participant("p_dave") };
+            public string GetParticipantId(string playerId) => "p_" + playerId;
+
+            private record Participant(string ParticipantId) : Android.Gms.Games.MultiPlayer.IParticipant
+            {
+                public bool IsConnectedToRoom => true;
+            }
         }
 
         [Fact]

@@ -268,8 +268,7 @@ namespace StarTrekGameAndroid.GameScreens
                 else
                 {
                     // The screen is disabled while the dialog is open, and each button turns it
-                    // back on. Dismissing the dialog without pressing a button leaves the screen
-                    // disabled.
+                    // back on, as does dismissing the dialog without pressing a button.
                     this.Enabled = false;
                     AlertDialog test = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
                     test.SetTitle("Not Connected");
@@ -291,6 +290,7 @@ namespace StarTrekGameAndroid.GameScreens
                          this.Enabled = true;
                          (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
                      });
+                    test.CancelEvent += (senderAlert, args) => this.Enabled = true;
                     test.Show();
                 }
 
@@ -299,18 +299,18 @@ namespace StarTrekGameAndroid.GameScreens
             {
                 (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput = "";
                 // The callback hands this screen and the game to the Multiplayer activity once
-                // navigation to it finishes.
+                // navigation to it finishes, and has that activity invite the players.
                 Activity1.NavigationBridge.FinishedNavigating = delegate(object multiplayer)
                 {
                     Multiplayer m = (Multiplayer)multiplayer;
                     (m_Game as StarTrekAndroidGame).m_MainActivity.m_Multiplayer = m_Multiplayer = m;
                     (multiplayer as Multiplayer).m_Game = this.m_Game;
                     (multiplayer as Multiplayer).m_PlayScreen = this;
+                    m.invitePlayers();
                 };
                 Intent it = new Intent((base.Game as StarTrekAndroidGame).m_MainActivity, typeof(Multiplayer));
                 (base.Game as StarTrekAndroidGame).m_MainActivity.StartActivity(it);
 
-                m_Multiplayer.invitePlayers();
 
 
 
@@ -330,6 +330,7 @@ namespace StarTrekGameAndroid.GameScreens
                      (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
 
                  });
+                test.CancelEvent += (senderAlert, args) => this.Enabled = true;
                 test.Show();
             }
             else if ((m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput.ToLower() == "install voice")
@@ -353,6 +354,7 @@ namespace StarTrekGameAndroid.GameScreens
                     (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
                     this.Enabled = true;
                 });
+                test.CancelEvent += (senderAlert, args) => this.Enabled = true;
 
                 test.Show();
             }
@@ -558,8 +560,8 @@ namespace StarTrekGameAndroid.GameScreens
                         }
                         // The voice band is 0 to 0.459 of the console width. A tap here blocks the
                         // game thread for one second between the spoken prompt and starting voice
-                        // input.
-                        if ((touch.Position.X > m_ComputerConsole.Position.X && touch.Position.X < m_ComputerConsole.Position.X + m_ComputerConsole.Width * .459f && touch.Position.Y < m_ComputerConsole.Position.Y + m_ComputerConsole.Height))
+                        // input, once a touch: only when its previous location is its press.
+                        if ((touch.Position.X > m_ComputerConsole.Position.X && touch.Position.X < m_ComputerConsole.Position.X + m_ComputerConsole.Width * .459f && touch.Position.Y < m_ComputerConsole.Position.Y + m_ComputerConsole.Height) && prevLocation.State == TouchLocationState.Pressed)
                         {
                             Activity1.textToSpeech.Speak("computer standing by.", QueueMode.Flush, null);
                             System.Threading.Thread.Sleep(1000);

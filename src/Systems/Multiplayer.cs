@@ -21,7 +21,7 @@ namespace StarTrekGameAndroid.Systems
     /// goes through the shared Activity1.googleapiclient.
     /// </summary>
     [Android.App.Activity(Label = "Multiplayer")]
-    class Multiplayer : Android.App.Activity, Android.Gms.Games.MultiPlayer.RealTime.IRealTimeMessageReceivedListener, Android.Gms.Games.MultiPlayer.RealTime.IRoomStatusUpdateListener, Android.Gms.Games.MultiPlayer.RealTime.IRoomUpdateListener
+    class Multiplayer : Android.App.Activity, Android.Gms.Games.MultiPlayer.RealTime.IRealTimeMessageReceivedListener, Android.Gms.Games.MultiPlayer.RealTime.IRoomStatusUpdateListener, Android.Gms.Games.MultiPlayer.RealTime.IRoomUpdateListener, IOnInvitationReceivedListener
     {
         // Request codes for the UIs that we show with startActivityForResult:
         readonly static int RC_SELECT_PLAYERS = 10000;
@@ -70,6 +70,7 @@ namespace StarTrekGameAndroid.Systems
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            mListener = this;
             Activity1.NavigationBridge.FinishedNavigating(this);
         }
 
@@ -176,7 +177,7 @@ namespace StarTrekGameAndroid.Systems
                
                 // A waiting room closed by FinishActivity below still reports back under
                 // RC_WAITING_ROOM. This flag is set before closing it, so that second report
-                // returns here and startGame runs only once.
+                // returns here and startGame runs only once; the next waiting room clears it.
                 if (mWaitingRoomFinishedFromCode)
                 {
                     return;
@@ -300,7 +301,7 @@ namespace StarTrekGameAndroid.Systems
                 if (shouldCancelGame(room))
                 {
                     GamesClass.RealTimeMultiplayer.Leave(Activity1.googleapiclient, null, mRoomId);
-                    Window.AddFlags(WindowManagerFlags.KeepScreenOn);
+                    Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                 }
             }
         }
@@ -388,7 +389,7 @@ namespace StarTrekGameAndroid.Systems
 
         public void OnDisconnectedFromRoom(IRoom room)
         {
-            GamesClass.RealTimeMultiplayer.Leave(Activity1.googleapiclient, null, mRoomId);
+            leaveRoom();
             Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
 
         }
@@ -448,6 +449,7 @@ namespace StarTrekGameAndroid.Systems
             {
                 mParticipants = room.Participants;
             }
+            onPeersConnected(room, participantIds.ToList());
         }
 
         public void OnPeersDisconnected(Android.Gms.Games.MultiPlayer.RealTime.IRoom room, IList<string> participantIds)
@@ -484,6 +486,7 @@ namespace StarTrekGameAndroid.Systems
             }
 
             // show waiting room UI:
+            mWaitingRoomFinishedFromCode = false;
             Intent i = GamesClass.RealTimeMultiplayer.GetWaitingRoomIntent(Activity1.googleapiclient, room, int.MaxValue);
             ((Activity)(Microsoft.Xna.Framework.Game.Activity as StarTrekGameAndroid.Activity1)).StartActivityForResult(i, RC_WAITING_ROOM);
         }
@@ -510,11 +513,13 @@ namespace StarTrekGameAndroid.Systems
         {
             if (statusCode != GamesStatusCodes.StatusOk)
             {
+                Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                 return;
             }
 
             // save room ID so we can leave cleanly before the game starts.
             mRoomId = room.RoomId;
+            mWaitingRoomFinishedFromCode = false;
             // int.MaxValue as the minimum to start makes the waiting room return Ok only once
             // every participant is connected.
             Intent i = GamesClass.RealTimeMultiplayer.GetWaitingRoomIntent(Activity1.googleapiclient, room, int.MaxValue);

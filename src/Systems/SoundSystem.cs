@@ -180,7 +180,7 @@ namespace StarTrekGameAndroid.Systems
 
         public void ExplosionSoundRandom()
         {
-            int soundNumber = (1);
+            int soundNumber = m_Random.Next(1, 5);
             switch (soundNumber)
             {
                 case 1:

@@ -61,6 +61,15 @@ namespace StarTrekGameAndroid.GameObjects.Items
             base.LoadContent();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_AsteroidDSpriteBatch.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
 
         public override void Update(GameTime gameTime)
         {

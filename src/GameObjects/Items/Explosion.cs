@@ -42,11 +42,11 @@ namespace StarTrekGameAndroid.GameObjects.Items
             base.InitSourceRectangle();
             Scales = m_newScales * (m_Game as StarTrekAndroidGame).scaleToScreenResolution(); // 35 frames
             Position = m_newPosition;
-            // Step between frames, one fifth-of-strip width times the X scale; with scale 1 and a
-            // 3500-wide strip it is 100.
-            m_SourceRectangleXPostionChange = (int)(WidthBeforeScale* m_newScales.X / 35);
-            // Starts at the second frame (X equals one step), with the width cut to one frame.
-            SourceRectangle = new Rectangle(m_SourceRectangleXPostionChange, 0, SourceRectangle.Width / 35, SourceRectangle.Height);
+            // Step between frames, one frame of the strip in texture pixels whatever the scale; with
+            // a 3500-wide strip it is 100.
+            m_SourceRectangleXPostionChange = (int)(WidthBeforeScale / 35);
+            // Starts at the first frame, with the width cut to one frame.
+            SourceRectangle = new Rectangle(0, 0, SourceRectangle.Width / 35, SourceRectangle.Height);
         }
 
         public override void Update(GameTime gameTime)

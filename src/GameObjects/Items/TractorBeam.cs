@@ -259,7 +259,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         {
             UpdateOrder = 0;
             // The collision rectangle is rebuilt every update from the current position and size,
-            // so any earlier Origin set on it is not kept.
+            // so its left-middle origin is set again below.
             m_TractorBeamRotatedRectangle = new RotatedRectangle(new Rectangle((int)Position.X, (int)Position.Y, (int)Width, (int)Height), 0);
             m_BulletRotatedRectangleRefreshRate += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
             // Every 170 ms the scale is reset to double width at screen resolution.
@@ -268,6 +268,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 Scales = new Vector2(2, 1) * (m_Game as StarTrekAndroidGame).scaleToScreenResolution();
                 m_BulletRotatedRectangleRefreshRate = 0;
             }
+            m_TractorBeamRotatedRectangle.Origin = RotationOrigin;
             m_TractorBeamRotatedRectangle.Rotation = Rotation;
             base.Update(gameTime);
         }

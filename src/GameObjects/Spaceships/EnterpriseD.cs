@@ -228,6 +228,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
             
 
             ((StarTrekAndroidGame)m_Game).GameSounds.PlayerShipFiringSoundMiddleStop();
+            ((StarTrekAndroidGame)m_Game).GameSounds.PlayerShipFiringTractorBeamSoundStop();
             ((StarTrekAndroidGame)m_Game).GameSounds.RedAlertSoundStop();
             m_TractorBeam.Visible = false;
             m_TractorBeam.Enabled = false;

@@ -71,6 +71,16 @@ namespace Infrastructure.ObjectModel
             SourceRectangle = new Rectangle(0, 0, Texture.Width, Texture.Height);
         }
 
+        /// <summary>Releases the sprite batch, so a sprite is hidden before it is disposed.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_SpriteBatch?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         public override void Draw(GameTime gameTime)
         {
             m_SpriteBatch.Begin();
