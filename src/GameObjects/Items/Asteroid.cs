@@ -17,7 +17,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
     {
         private Random m_Random = new Random();
         private bool m_isTorpedoDilithium = true;
-        private const string k_AssteName = @"InGameObjects\asteroid";
+        private const string k_AssetName = @"InGameObjects\asteroid";
         private Microsoft.Xna.Framework.Game m_Game;
         private GameScreen m_PlayScreen;
         private CollisionSystem m_CollisionSystem = new CollisionSystem();
@@ -38,7 +38,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         /// DrawOrder 0 draws asteroids beneath the phaser start point (2) and the beam (3).
         /// </summary>
         public Asteroid(Game i_Game, GameScreen i_PlayScreen) 
-            : base(k_AssteName, i_Game)
+            : base(k_AssetName, i_Game)
         {
             m_Game = i_Game;
             m_PlayScreen = i_PlayScreen;

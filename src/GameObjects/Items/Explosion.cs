@@ -14,7 +14,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
     /// </summary>
     class Explosion : Sprite
     {
-        private const string k_AssteName = @"InGameObjects\explosion720P"; 
+        private const string k_AssetName = @"InGameObjects\explosion720P"; 
         private int m_SourceRectangleXPostionChange;
         private float timer = 0f;
         private float timeBetweenFrames;
@@ -25,7 +25,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         private Random m_random = new Random();
 
         public Explosion(Game i_Game, Vector2 i_Position, Vector2 i_Scales, int i_ExplosionSpeed)
-            : base(k_AssteName, i_Game)
+            : base(k_AssetName, i_Game)
         {
             m_Game = i_Game;
             m_newPosition = i_Position;

@@ -19,8 +19,8 @@ namespace StarTrekGameAndroid.GameObjects.Items
 
         public Color[] PhaserTextureData;
 
-        public PhaserArray(Game i_Game, Infrastructure.ObjectModel.Screens.GameScreen i_PlayScreen, string k_AssteName)
-               : base(k_AssteName, i_Game)
+        public PhaserArray(Game i_Game, Infrastructure.ObjectModel.Screens.GameScreen i_PlayScreen, string i_AssetName)
+               : base(i_AssetName, i_Game)
         {
             m_Game = i_Game;
             m_PlayScreen = i_PlayScreen;

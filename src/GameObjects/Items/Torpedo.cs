@@ -16,13 +16,13 @@ namespace StarTrekGameAndroid.GameObjects.Items
     /// </summary>
     class Torpedo : Sprite
     {
-        private static string k_AssteName = String.Format(@"InGameObjects\Weapons\Torpedos\PhotonTorpedo");
+        private const string k_AssetName = @"InGameObjects\Weapons\Torpedos\PhotonTorpedo";
         private GameScreen m_PlayScreen;
         private Game m_Game;
         public RotatedRectangle m_TorpedoRotatedRectangle;
 
         public Torpedo(Game i_Game, GameScreen i_PlayScreen)
-            : base(k_AssteName, i_Game)
+            : base(k_AssetName, i_Game)
         {
             m_PlayScreen = i_PlayScreen;
             m_Game = i_Game;

@@ -15,7 +15,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
     /// </summary>
     class TractorBeam : Sprite
     {
-        private static string k_AssteName = String.Format(@"InGameObjects\Weapons\tractor");
+        private const string k_AssetName = @"InGameObjects\Weapons\tractor";
         private Game m_Game;
         private GameScreen m_PlayScreen;
         public RotatedRectangle m_TractorBeamRotatedRectangle;
@@ -32,7 +32,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         private float m_BulletRotatedRectangleRefreshRate;
         private SpriteBatch m_TractorSpriteBatch;
 
-        public TractorBeam(Game i_Game, GameScreen i_PlayScreen) : base(k_AssteName, i_Game)
+        public TractorBeam(Game i_Game, GameScreen i_PlayScreen) : base(k_AssetName, i_Game)
         {
             m_Game = i_Game;
             m_PlayScreen = i_PlayScreen;

@@ -14,8 +14,8 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
 {
     class EnterpriseD : Sprite
     {
-        private const string k_AssteName = @"InGameObjects\Spaceships\Federation\EnterpriseD";
-        private string k_PhaserAssteName;
+        private const string k_AssetName = @"InGameObjects\Spaceships\Federation\EnterpriseD";
+        private string m_PhaserAssetName;
         public float m_Hull = 100.0f;
         private bool isFinishedFiring = true;
         public float acceleration;
@@ -41,7 +41,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
         public bool isFiringBeam = true;
         
         public EnterpriseD(Microsoft.Xna.Framework.Game i_Game, GameScreen i_PlayScreen)
-            : base(k_AssteName, i_Game)
+            : base(k_AssetName, i_Game)
         {
             m_Game = i_Game;
             m_PlayScreen = i_PlayScreen;
@@ -50,7 +50,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
         public override void Initialize()
         {
             base.Initialize();
-            k_PhaserAssteName = (GraphicsDevice.Viewport.Height > 1200 ? @"InGameObjects\Weapons\Phasers\phasershoot4K" : @"InGameObjects\Weapons\Phasers\phasershoot720P");
+            m_PhaserAssetName = (GraphicsDevice.Viewport.Height > 1200 ? @"InGameObjects\Weapons\Phasers\phasershoot4K" : @"InGameObjects\Weapons\Phasers\phasershoot720P");
             Scales *= ((StarTrekAndroidGame)m_Game).scaleToScreenResolution();
             // Acceleration scales with the drawn width, so speed feels the same across screen
             // resolutions.
@@ -58,7 +58,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
             RotationOrigin = new Microsoft.Xna.Framework.Vector2(WidthBeforeScale / 2  , HeightBeforeScale / 2 );
 
             Rotation = -MathHelper.PiOver2;
-            m_PhaserArray = new PhaserArray(Game, m_PlayScreen, k_PhaserAssteName);
+            m_PhaserArray = new PhaserArray(Game, m_PlayScreen, m_PhaserAssetName);
             m_PlayScreen.Add(m_PhaserArray);
             m_TractorBeam = new TractorBeam(Game, m_PlayScreen);
             m_PlayScreen.Add(m_TractorBeam);
