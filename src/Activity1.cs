@@ -98,7 +98,7 @@ namespace StarTrekGameAndroid
         {
             // A new ad is built on each call and shown as soon as it loads, so each call can bring
             // up one full-screen ad.
-            InterstitialAd FinalAd = Ads.ConstructFullPageAdd(this,"YOUR_AD_UNIT_ID");
+            InterstitialAd FinalAd = Ads.ConstructFullPageAd(this,"YOUR_AD_UNIT_ID");
             Adlistener adlist = new Adlistener();
             adlist.AdLoaded += () =>
             {

@@ -70,7 +70,7 @@ namespace StarTrekGameAndroid
         }
         //added after testing it on galaxytab2 all textures now match to screen resolution
 
-        static int m_OriginalGraphicHightResolution = 1440;
+        static int m_OriginalGraphicHeightResolution = 1440;
         /// <summary>
         /// Art is laid out for 2560 x 1440; scaleToScreenResolution maps that size to the current
         /// viewport.
@@ -83,7 +83,7 @@ namespace StarTrekGameAndroid
             // Needs GraphicsDevice, so call only after Initialize. Example: a 1280 x 800 viewport
             // gives (0.5, 0.5556).
             float ScaleX = (float)GraphicsDevice.Viewport.Width / (float)m_OriginalGraphicWidthResolution;
-            float ScaleY = (float)GraphicsDevice.Viewport.Height / (float)m_OriginalGraphicHightResolution;
+            float ScaleY = (float)GraphicsDevice.Viewport.Height / (float)m_OriginalGraphicHeightResolution;
             Vector2 ScaleToResolution = new Vector2(ScaleX, ScaleY);
             return ScaleToResolution;
         }

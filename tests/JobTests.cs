@@ -179,9 +179,9 @@ namespace StarTrekGameAndroid.Tests
 
                 Vector2 forward = pad.Position + new Vector2(pad.Width * 0.2f, pad.Height * 0.2f);
                 Phone.Touch(TouchLocationState.Pressed, forward);
-                Assert.True(phone.FramesUntil(() => ship.m_AvilableTorpedos == 19, 1));
+                Assert.True(phone.FramesUntil(() => ship.m_AvailableTorpedos == 19, 1));
                 TimeSpan first = phone.Time;
-                Assert.True(phone.FramesUntil(() => ship.m_AvilableTorpedos == 18, 1));
+                Assert.True(phone.FramesUntil(() => ship.m_AvailableTorpedos == 18, 1));
                 Assert.InRange((phone.Time - first).TotalSeconds, 0.29, 0.36);
                 Torpedo torpedo = ship.m_Torpedos.Last();
                 Assert.True(torpedo.Velocity.Y < 0 && Math.Abs(torpedo.Velocity.X) < 0.01f);
@@ -191,15 +191,15 @@ namespace StarTrekGameAndroid.Tests
                 Phone.Touch(TouchLocationState.Released, forward);
                 phone.Frames(1);
                 Vector2 backward = pad.Position + new Vector2(pad.Width * 0.8f, pad.Height * 0.2f);
-                int fired = ship.m_AvilableTorpedos;
+                int fired = ship.m_AvailableTorpedos;
                 Phone.Touch(TouchLocationState.Pressed, backward);
-                Assert.True(phone.FramesUntil(() => ship.m_AvilableTorpedos == fired - 1, 1));
+                Assert.True(phone.FramesUntil(() => ship.m_AvailableTorpedos == fired - 1, 1));
                 Assert.True(ship.m_Torpedos.Last().Velocity.Y > 0);
 
-                ship.m_AvilableTorpedos = 0;
+                ship.m_AvailableTorpedos = 0;
                 int count = ship.m_Torpedos.Count(t => t.Visible);
                 phone.Frames(40);
-                Assert.Equal(0, ship.m_AvilableTorpedos);
+                Assert.Equal(0, ship.m_AvailableTorpedos);
                 Assert.True(ship.m_Torpedos.Count(t => t.Visible) <= count);
             });
         }
@@ -228,7 +228,7 @@ namespace StarTrekGameAndroid.Tests
                 Vector2 finger = phone.Drag(stick, new Vector2(0, -60));
                 Assert.True(phone.FramesUntil(() => crystal.Velocity.Y > 0, 1));
                 Assert.True(phone.FramesUntil(() => !crystal.Visible, 4));
-                int added = ship.m_AvilableTorpedos - 20;
+                int added = ship.m_AvailableTorpedos - 20;
                 Assert.InRange(added, 3, 6);
                 Assert.True(phone.Shows("[speech] Engineering produced " + added + " new torpedoes!"));
 
@@ -450,7 +450,7 @@ namespace StarTrekGameAndroid.Tests
                 Phone phone = new Phone("yes\n");
                 phone.Command("one", "\n");
                 Console.SetIn(new StringReader("leave\n"));
-                phone.Activity.m_Multiplayer.crateQuickMatch();
+                phone.Activity.m_Multiplayer.createQuickMatch();
                 string created = phone.ScreenLines.Single(line => line.Contains(" created: "));
                 Assert.EndsWith(" created: p_me (connected), auto-match 1 to 1 opponents", created);
                 string room = created.Split(' ')[3];
@@ -486,9 +486,9 @@ namespace StarTrekGameAndroid.Tests
 
                 Sprite collided = phone.PixelSprite(new Vector2(0, 0));
                 Sprite collider = phone.PixelSprite(new Vector2(2, 2));
-                Assert.True(collisions.PixelBasedcollision(collided, collider, Enumerable.Repeat(Color.White, 16).ToArray(), Enumerable.Repeat(Color.White, 16).ToArray(), false, 1, 1));
+                Assert.True(collisions.PixelBasedCollision(collided, collider, Enumerable.Repeat(Color.White, 16).ToArray(), Enumerable.Repeat(Color.White, 16).ToArray(), false, 1, 1));
                 collider.Position = new Vector2(4, 0);
-                Assert.False(collisions.PixelBasedcollision(collided, collider, Enumerable.Repeat(Color.White, 16).ToArray(), Enumerable.Repeat(Color.White, 16).ToArray(), false, 1, 1));
+                Assert.False(collisions.PixelBasedCollision(collided, collider, Enumerable.Repeat(Color.White, 16).ToArray(), Enumerable.Repeat(Color.White, 16).ToArray(), false, 1, 1));
             });
         }
 
@@ -522,7 +522,7 @@ namespace StarTrekGameAndroid.Tests
                 Assert.Equal(SoundState.Stopped, Instance("m_PlayerShipFiringTractorBeamSoundInstance").State);
                 sounds.DilithiumLoadedSound();
                 Assert.Equal(SoundState.Playing, Instance("m_DilithiumLoadedSoundInstance").State);
-                sounds.TropedoMode();
+                sounds.TorpedoMode();
                 sounds.PlayerShipFiringSoundBegin();
                 sounds.PlayerShipFiringTorpedoSound();
                 sounds.ExplosionSoundRandom();

@@ -130,21 +130,21 @@ namespace StarTrekGameAndroid.Tests
                 // The collider's top-left corner (the collided's 2,2) is clear, and so is the collided's 3,3.
                 Color[] collidedPixels = Pixels(15);
                 Color[] colliderPixels = Pixels(0);
-                Assert.True(collisions.PixelBasedcollision(collided, collider, collidedPixels, colliderPixels, true, 1, 1));
+                Assert.True(collisions.PixelBasedCollision(collided, collider, collidedPixels, colliderPixels, true, 1, 1));
                 Assert.Equal(new[] { 11, 14, 15 }, Clear(collidedPixels));
                 Assert.Equal(new[] { 0, 1, 4 }, Clear(colliderPixels));
                 Assert.True(collider.Visible);
 
                 // Once enough of the collider is clear, it vanishes and the collided texture takes the carving.
                 collidedPixels = Pixels(15);
-                Assert.True(collisions.PixelBasedcollision(collided, collider, collidedPixels, Pixels(0), true, 0.25f, 0.25f));
+                Assert.True(collisions.PixelBasedCollision(collided, collider, collidedPixels, Pixels(0), true, 0.25f, 0.25f));
                 Assert.False(collider.Visible);
                 Color[] texture = new Color[16];
                 collided.Texture.GetData(texture);
                 Assert.Equal(new[] { 11, 14, 15 }, Clear(texture));
 
                 collidedPixels = Pixels();
-                Assert.False(collisions.PixelBasedcollision(collided, collider, collidedPixels, Pixels(0, 1, 4, 5, 6, 9, 12), false, 1, 1));
+                Assert.False(collisions.PixelBasedCollision(collided, collider, collidedPixels, Pixels(0, 1, 4, 5, 6, 9, 12), false, 1, 1));
                 Assert.Empty(Clear(collidedPixels));
             });
         }

@@ -54,7 +54,7 @@ namespace StarTrekGameAndroid.GameScreens
         private Vector2 m_touchPositionRight;
 
         private float m_TimeCounterForGeneratingNewAsteroid = 0;
-        private float m_TimeCounterForSwitichingUILights = 0;
+        private float m_TimeCounterForSwitchingUILights = 0;
         private float m_TimeCounterForShipDestruction = 0;
 
 
@@ -65,7 +65,7 @@ namespace StarTrekGameAndroid.GameScreens
         private Multiplayer m_Multiplayer = new Multiplayer();
         private bool isAdViewed = false;
 
-        private bool isLastBigShipEcplosion = false;
+        private bool isLastBigShipExplosion = false;
         private float m_ShipExplodingTimer = 0;
         
 
@@ -439,7 +439,7 @@ namespace StarTrekGameAndroid.GameScreens
             #region generatingNewAsteroids
 
             m_TimeCounterForGeneratingNewAsteroid += (float)gameTime.ElapsedGameTime.TotalSeconds;
-            m_TimeCounterForSwitichingUILights += (float)gameTime.ElapsedGameTime.TotalSeconds;
+            m_TimeCounterForSwitchingUILights += (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (m_TimeCounterForGeneratingNewAsteroid > m_TimeForGeneratingNewAsteroid)
             {
                 // Random.Next(1, 5) returns a value from 1 to 4, because the upper bound is
@@ -461,9 +461,9 @@ namespace StarTrekGameAndroid.GameScreens
             // The thumbstick textures alternate about once a second. For the first second one set
             // is shown, from 1 to 2 seconds the other, and then the counter resets. Both sets load
             // from Content every frame.
-            if (m_TimeCounterForSwitichingUILights > 1)
+            if (m_TimeCounterForSwitchingUILights > 1)
             {
-                if (m_EnterpriseD.m_isLeftJoysticMoving)
+                if (m_EnterpriseD.m_isLeftJoystickMoving)
                 {
                     m_LEFTthumbstick.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\LEFTthumbstick2GLOW");
                 }
@@ -472,16 +472,16 @@ namespace StarTrekGameAndroid.GameScreens
                     m_LEFTthumbstick.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\LEFTthumbstick2");
                 }
                 m_RIGHTthumbstick.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\RIGHTthumbstick");
-                if (m_TimeCounterForSwitichingUILights > 2)
+                if (m_TimeCounterForSwitchingUILights > 2)
                 {
-                    m_TimeCounterForSwitichingUILights = 0f;
+                    m_TimeCounterForSwitchingUILights = 0f;
                 }
 
             }
             else
             {
                 m_RIGHTthumbstick.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\RIGHTthumbstick2");
-                if (m_EnterpriseD.m_isLeftJoysticMoving)
+                if (m_EnterpriseD.m_isLeftJoystickMoving)
                 {
                     m_LEFTthumbstick.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\LEFTthumbstickGLOW");
                 }
@@ -642,7 +642,7 @@ namespace StarTrekGameAndroid.GameScreens
                     
                     m_WeaponControls.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\TorpedoWeaponcontrols");
                     m_ComputerConsole.Texture = m_Game.Content.Load<Texture2D>(@"Systems\UI\ComputerConsoleTorpedoSelected");
-                    (m_Game as StarTrekAndroidGame).GameSounds.TropedoMode();
+                    (m_Game as StarTrekAndroidGame).GameSounds.TorpedoMode();
 
                     
                 }
@@ -743,23 +743,23 @@ isAdViewed = true;
                     m_ShipExplodingTimer = 0;
                 }
                 // The single large explosion can only start in the 3 to 5 second window, and
-                // isLastBigShipEcplosion keeps it to once. At the exact frame where the counter
+                // isLastBigShipExplosion keeps it to once. At the exact frame where the counter
                 // steps from under 3 to over 3 neither branch runs, so the ship stays visible
                 // until the next frame past 3.
-                if (m_TimeCounterForShipDestruction > 3 && m_TimeCounterForShipDestruction <5 && !isLastBigShipEcplosion)
+                if (m_TimeCounterForShipDestruction > 3 && m_TimeCounterForShipDestruction <5 && !isLastBigShipExplosion)
                 {
                     m_EnterpriseD.Visible = false;
                     this.Add(new Explosion(m_Game, new Vector2(xPos, yPos), new Vector2(10), 100)); 
 
 
-                    isLastBigShipEcplosion = true;
+                    isLastBigShipExplosion = true;
                 }
 
 
                 // This runs only once the big explosion has happened and more than 6 seconds have
                 // gone by. If the 3 to 5 second window were skipped by one very long frame,
-                // isLastBigShipEcplosion would stay false and this restart would never run.
-                if (m_TimeCounterForShipDestruction > 6 && isLastBigShipEcplosion)
+                // isLastBigShipExplosion would stay false and this restart would never run.
+                if (m_TimeCounterForShipDestruction > 6 && isLastBigShipExplosion)
                 {
 
                     // The order here matters. The active screen is cleared and removed from the
@@ -770,7 +770,7 @@ isAdViewed = true;
                     this.ScreensManager.ActiveScreen.Dispose();
                     (m_Game as StarTrekAndroidGame).m_Score = 0;
                     (m_Game as StarTrekAndroidGame).m_ScreensMananger.SetCurrentScreen(new PlayScreen(this.m_Game));
-                    isLastBigShipEcplosion = false;
+                    isLastBigShipExplosion = false;
                 }
 
 
@@ -797,7 +797,7 @@ isAdViewed = true;
                         m_UISpriteBatch.DrawString(m_ShipHullText, String.Format("Destroyed   {0}", (m_Game as StarTrekAndroidGame).m_Score), new Vector2(m_ComputerConsole.Position.X + m_ComputerConsole.Width *.068f, m_ComputerConsole.Position.Y + m_ComputerConsole.Height*.548f), Color.LawnGreen, 0f, new Vector2(0, 0), (m_Game as StarTrekAndroidGame).scaleToScreenResolution(), SpriteEffects.None, 0f);
                         if (m_EnterpriseD.m_isTorpedo)
                         {
-                            m_UISpriteBatch.DrawString(m_ShipHullText, String.Format("{0}", m_EnterpriseD.m_AvilableTorpedos), new Vector2(m_ComputerConsole.Position.X + m_ComputerConsole.Width *.712f, m_ComputerConsole.Position.Y + m_ComputerConsole.Height*.634f), Color.LawnGreen, 0f, new Vector2(0, 0), (m_Game as StarTrekAndroidGame).scaleToScreenResolution(), SpriteEffects.None, 0f);
+                            m_UISpriteBatch.DrawString(m_ShipHullText, String.Format("{0}", m_EnterpriseD.m_AvailableTorpedos), new Vector2(m_ComputerConsole.Position.X + m_ComputerConsole.Width *.712f, m_ComputerConsole.Position.Y + m_ComputerConsole.Height*.634f), Color.LawnGreen, 0f, new Vector2(0, 0), (m_Game as StarTrekAndroidGame).scaleToScreenResolution(), SpriteEffects.None, 0f);
                         }
                         
                         

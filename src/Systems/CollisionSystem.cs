@@ -89,7 +89,7 @@ namespace StarTrekGameAndroid.Systems
         /// <param name="i_HowMuchOfTheColliderWidthMakesDamage"></param>
         /// <param name="i_HowMuchOfTheColliderHeightMakesDamage"></param>
         /// <returns></returns>
-        public bool PixelBasedcollision(Sprite i_Collided, Sprite i_Collider, Color[] i_CollidedPixels, Color[] i_ColliderPixels, bool i_ColliderBecomeInvisibleAfterCollision, float i_HowMuchOfTheColliderWidthMakesDamage, float i_HowMuchOfTheColliderHeightMakesDamage)
+        public bool PixelBasedCollision(Sprite i_Collided, Sprite i_Collider, Color[] i_CollidedPixels, Color[] i_ColliderPixels, bool i_ColliderBecomeInvisibleAfterCollision, float i_HowMuchOfTheColliderWidthMakesDamage, float i_HowMuchOfTheColliderHeightMakesDamage)
         {
             // Carves the collided sprite: each of its opaque pixels that lands on an opaque
             // collider pixel becomes transparent. Both arrays must match their texture sizes, and

@@ -86,7 +86,7 @@ namespace StarTrekGameAndroid.Systems
              return builder;
          }
 
-            public void crateQuickMatch()
+            public void createQuickMatch()
         {
            // A minimum and maximum of 1 auto-matched opponent gives exactly one opponent, which
            // with this player meets MIN_PLAYERS of 2. 0 as the exclusive bitmask sets no role

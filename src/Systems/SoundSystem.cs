@@ -18,7 +18,7 @@ namespace StarTrekGameAndroid.Systems
         SoundEffect m_Explosion2;
         SoundEffect m_Explosion3;
         SoundEffect m_Explosion4;
-        SoundEffect m_TropedoMode;
+        SoundEffect m_TorpedoMode;
 
 
         SoundEffect m_RedAlertSound;
@@ -90,7 +90,7 @@ namespace StarTrekGameAndroid.Systems
             m_RedAlertSound = (i_Game as StarTrekAndroidGame).m_SoundsContentManager.Load<SoundEffect>("Systems\\Sounds\\Alerts\\Federation\\RedAlert");
             m_PlayerShipFiringTractorBeamSound = (i_Game as StarTrekAndroidGame).m_SoundsContentManager.Load<SoundEffect>("Systems\\Sounds\\Federation\\Weapons\\tractor");
 
-            m_TropedoMode = (i_Game as StarTrekAndroidGame).m_SoundsContentManager.Load<SoundEffect>("Systems\\Sounds\\Federation\\Weapons\\torpinitiate");
+            m_TorpedoMode = (i_Game as StarTrekAndroidGame).m_SoundsContentManager.Load<SoundEffect>("Systems\\Sounds\\Federation\\Weapons\\torpinitiate");
 
             m_DilithiumLoadedSound = (i_Game as StarTrekAndroidGame).m_SoundsContentManager.Load<SoundEffect>("Systems\\Sounds\\DilithiumLoaded");
 
@@ -156,10 +156,10 @@ namespace StarTrekGameAndroid.Systems
             m_DilithiumLoadedSoundInstance.Play();
         }
 
-        public void TropedoMode()
+        public void TorpedoMode()
         {
             // One-shot playback straight from the SoundEffect, with no instance kept.
-            m_TropedoMode.Play();
+            m_TorpedoMode.Play();
         }
         public void RedAlertSound()
         {

@@ -28,7 +28,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         private bool impact = false;
         private float distanceBetweenShipToAsteroid = 0;
         private float distanceBetweenShipToAsteroidInFloat = 0;
-        private bool isPhaserHitingAsteroid = false;
+        private bool isPhaserHittingAsteroid = false;
         private float m_BulletRotatedRectangleRefreshRate = 0;
         private SpriteBatch m_AsteroidDSpriteBatch;
         public bool m_isContainsResource = false;
@@ -179,7 +179,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                     {
                         // Gives 3 to 6 torpedoes, because the upper bound of Next is exclusive.
                         int torpedoSupplyAmount = m_Random.Next(3,7);
-                        (m_PlayScreen as PlayScreen).m_EnterpriseD.m_AvilableTorpedos += torpedoSupplyAmount;
+                        (m_PlayScreen as PlayScreen).m_EnterpriseD.m_AvailableTorpedos += torpedoSupplyAmount;
                         Activity1.textToSpeech.Speak(String.Format("Engineering produced {0} new torpedoes!", torpedoSupplyAmount), Android.Speech.Tts.QueueMode.Flush, null);
                     }
 

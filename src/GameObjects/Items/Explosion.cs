@@ -15,7 +15,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
     class Explosion : Sprite
     {
         private const string k_AssetName = @"InGameObjects\explosion720P"; 
-        private int m_SourceRectangleXPostionChange;
+        private int m_SourceRectangleXPositionChange;
         private float timer = 0f;
         private float timeBetweenFrames;
         private float currentFrame;
@@ -44,7 +44,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
             Position = m_newPosition;
             // Step between frames, one frame of the strip in texture pixels whatever the scale; with
             // a 3500-wide strip it is 100.
-            m_SourceRectangleXPostionChange = (int)(WidthBeforeScale / 35);
+            m_SourceRectangleXPositionChange = (int)(WidthBeforeScale / 35);
             // Starts at the first frame, with the width cut to one frame.
             SourceRectangle = new Rectangle(0, 0, SourceRectangle.Width / 35, SourceRectangle.Height);
         }
@@ -58,7 +58,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
             // interval still steps once per update.
             if (timer > timeBetweenFrames) // if certain time has elapsed
             {
-                SourceRectangle = new Rectangle(SourceRectangle.X + m_SourceRectangleXPostionChange, 0, SourceRectangle.Width, SourceRectangle.Height);
+                SourceRectangle = new Rectangle(SourceRectangle.X + m_SourceRectangleXPositionChange, 0, SourceRectangle.Width, SourceRectangle.Height);
                 currentFrame++;
                 timer = 0f;
             }

@@ -19,7 +19,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
         public float m_Hull = 100.0f;
         private bool isFinishedFiring = true;
         public float acceleration;
-        public int m_AvilableTorpedos = 20;
+        public int m_AvailableTorpedos = 20;
         public float m_FireDirection;
         private SpriteBatch m_EnterpriseDSpriteBatch;
         public PhaserArray m_PhaserArray;
@@ -28,14 +28,14 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
         private Game m_Game;
         private const int NumberOfBulletsVisibleOnScreen = 1;
         public float m_TimeCounterForPressing;
-        private float m_TimeCounterForNewTropedo;
+        private float m_TimeCounterForNewTorpedo;
         private float m_AngleL;
         public RotatedRectangle m_ShipRotatedRectangle;
         public List<Torpedo> m_Torpedos = new List<Torpedo>();
         private bool m_PlayRedAlert;
         private bool m_isShipMoved;
         public bool m_isTorpedo;
-        public bool m_isLeftJoysticMoving;
+        public bool m_isLeftJoystickMoving;
         public bool m_isBeamPhaser = true;
         private Torpedo m_Torpedo;
         public bool isFiringBeam = true;
@@ -98,11 +98,11 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
             Velocity *= 0.98f;
             #endregion
             #region Player Torpedo
-            if (m_isTorpedo && m_AvilableTorpedos > 0)
+            if (m_isTorpedo && m_AvailableTorpedos > 0)
             {
                 // The counter runs only while torpedo mode is on and torpedoes remain, so the 0.3
                 // second spacing is measured only over that time.
-                m_TimeCounterForNewTropedo += (float)gameTime.ElapsedGameTime.TotalSeconds;
+                m_TimeCounterForNewTorpedo += (float)gameTime.ElapsedGameTime.TotalSeconds;
                 foreach (TouchLocation location in TouchPanel.GetState())
                 {
                     // Touches count only strictly inside the weapon controls' bounds, and a new
@@ -111,7 +111,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
                         location.Position.X < ((PlayScreen)m_PlayScreen).m_WeaponControls.Position.X + ((PlayScreen)m_PlayScreen).m_WeaponControls.Width &&
                         location.Position.Y > ((PlayScreen)m_PlayScreen).m_WeaponControls.Position.Y &&
                         location.Position.Y < ((PlayScreen)m_PlayScreen).m_WeaponControls.Position.Y + ((PlayScreen)m_PlayScreen).m_WeaponControls.Height &&
-                        m_TimeCounterForNewTropedo > 0.3)
+                        m_TimeCounterForNewTorpedo > 0.3)
 
                     {
                         m_Torpedo = new Torpedo(m_Game, m_PlayScreen);
@@ -119,8 +119,8 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
                         m_Torpedo.Fire();
                         // When this reaches zero the block above stops running, so no torpedo is
                         // fired after the twentieth.
-                        m_AvilableTorpedos--;
-                        m_TimeCounterForNewTropedo = 0.0f;
+                        m_AvailableTorpedos--;
+                        m_TimeCounterForNewTorpedo = 0.0f;
                     }
                 }
             }
@@ -176,7 +176,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
             #region Ship Rotation
             if (TouchTwinStick.LeftThumbstick.Length() > 0.2)
             {
-                m_isLeftJoysticMoving = true;
+                m_isLeftJoystickMoving = true;
                 m_isShipMoved = true;
                 m_AngleL = -(float)System.Math.Atan2(-TouchTwinStick.LeftThumbstick.Y, TouchTwinStick.LeftThumbstick.X);
 
@@ -212,7 +212,7 @@ namespace StarTrekGameAndroid.GameObjects.Spaceships
             }
             else
             {
-                m_isLeftJoysticMoving = false;
+                m_isLeftJoystickMoving = false;
             }
             #endregion
             ClampPlayerShip();

@@ -10,7 +10,7 @@ namespace InvadersAndroidGame.GameObjects.Systems
         /// Only creates the ad and binds its unit ID; nothing is fetched until CustomBuild is
         /// called on the result.
         /// </summary>
-        public static InterstitialAd ConstructFullPageAdd(Context con, string UnitID)
+        public static InterstitialAd ConstructFullPageAd(Context con, string UnitID)
         {
             InterstitialAd FinalAd;
             string AdmobID = UnitID;
