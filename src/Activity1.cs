@@ -46,7 +46,7 @@ namespace StarTrekGameAndroid
         /// </summary>
         private readonly int VOICE;
         public static GoogleApiClient googleapiclient;
-        public static bool connectionBool = false;
+        public static bool isConnected = false;
         private bool mResolvingConnectionFailure;
         private bool mAutoStartSignInflow;
         public static bool mSignInClicked;
@@ -69,8 +69,8 @@ namespace StarTrekGameAndroid
             mResolvingConnectionFailure = false;
             // Built here because OnStart, which runs after OnCreate, calls Connect on it.
             googleapiclient = new GoogleApiClient.Builder(this, this, this).AddApi(GamesClass.API).AddScope(GamesClass.ScopeGames).AddConnectionCallbacks(this).AddOnConnectionFailedListener(this).Build();
-            StarTrekAndroidGame MyG = new StarTrekAndroidGame(this);
-            SetContentView((View)MyG.Services.GetService(typeof(View)));
+            StarTrekAndroidGame game = new StarTrekAndroidGame(this);
+            SetContentView((View)game.Services.GetService(typeof(View)));
             // These settings are applied before the engine reports ready; OnInit sets the language
             // again once it does. Pitch 0.78 is below and rate 1.4 above the normal 1.0.
             textToSpeech = new TextToSpeech(this, this, "com.google.android.tts");
@@ -79,7 +79,7 @@ namespace StarTrekGameAndroid
             textToSpeech.SetPitch(0.78f);
             textToSpeech.SetSpeechRate((float)1.4);
             // Runs the game until it exits, so it comes last: the speech engine is ready for it.
-            MyG.Run();
+            game.Run();
         }
         ///OnInit to set up language, at the this point we dont require anything more than english language
         void TextToSpeech.IOnInitListener.OnInit(OperationResult status)
@@ -190,7 +190,7 @@ namespace StarTrekGameAndroid
         public void OnConnected(Bundle connectionHint)
         {
             Log.Info("NICE!", "Client connected.");
-            connectionBool = true;
+            isConnected = true;
         }
         public void OnConnectionSuspended(int i)
         {

@@ -367,7 +367,7 @@ namespace StarTrekGameAndroid.Tests
             {
                 Phone phone = new Phone("yes\n");
                 Assert.Equal(new[] { "[activity] Activity1 started", "[play games] sign in? (yes/no)", "[log] I/NICE!: Client connected." }, phone.ScreenLines);
-                Assert.True(Activity1.googleapiclient.IsConnected && Activity1.connectionBool);
+                Assert.True(Activity1.googleapiclient.IsConnected && Activity1.isConnected);
             });
         }
 

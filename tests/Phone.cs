@@ -84,7 +84,7 @@ namespace StarTrekGameAndroid.Tests
             Console.SetOut(i_Screen);
             GamesClass.SignedIn = i_SignedIn;
             GamesClass.Leaderboards.BestScores.Clear();
-            Activity1.connectionBool = false;
+            Activity1.isConnected = false;
             Activity1.textToSpeech = null;
             Activity1.mSignInClicked = false;
             TouchTwinStick.updateRightStick = true;

@@ -270,11 +270,11 @@ namespace StarTrekGameAndroid.GameScreens
                     // The screen is disabled while the dialog is open, and each button turns it
                     // back on, as does dismissing the dialog without pressing a button.
                     this.Enabled = false;
-                    AlertDialog test = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
-                    test.SetTitle("Not Connected");
-                    test.SetMessage("You must be logged in with google in order to view leaderboard and achievements.");
+                    AlertDialog dialog = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
+                    dialog.SetTitle("Not Connected");
+                    dialog.SetMessage("You must be logged in with google in order to view leaderboard and achievements.");
 
-                    test.SetButton("Login",
+                    dialog.SetButton("Login",
                     (senderAlert, args) =>
                     {
                         this.Enabled = true;
@@ -284,14 +284,14 @@ namespace StarTrekGameAndroid.GameScreens
 
 
 
-                    test.SetButton2("Cancel",
+                    dialog.SetButton2("Cancel",
                      (senderAlert, args) =>
                      {
                          this.Enabled = true;
                          (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
                      });
-                    test.CancelEvent += (senderAlert, args) => this.Enabled = true;
-                    test.Show();
+                    dialog.CancelEvent += (senderAlert, args) => this.Enabled = true;
+                    dialog.Show();
                 }
 
             }
@@ -319,10 +319,10 @@ namespace StarTrekGameAndroid.GameScreens
             {
                 this.Enabled = false;
                 (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput = "";
-                AlertDialog test = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
-                test.SetTitle("Voice Commands");
-                test.SetMessage("Leaderboard\r\nScores\r\nDamage report\r\nReport\r\nSwitch weapon\r\nPhasers\r\nCharge phasers\r\nTorpedoes\r\nTorpedo\r\nLoad torpedoes\r\nTractor beam\r\nLow speed\r\nOne third impulse\r\nHalf impulse\r\nThree quarters impulse\r\nFull impulse\r\nFull speed\r\nRed alert\r\nCondition red\r\nSelf destruct\r\nTerminate\r\nEnd program\r\nExit\r\nInstall voice (if you can't hear the computer)");
-                test.SetButton2("OK",
+                AlertDialog dialog = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
+                dialog.SetTitle("Voice Commands");
+                dialog.SetMessage("Leaderboard\r\nScores\r\nDamage report\r\nReport\r\nSwitch weapon\r\nPhasers\r\nCharge phasers\r\nTorpedoes\r\nTorpedo\r\nLoad torpedoes\r\nTractor beam\r\nLow speed\r\nOne third impulse\r\nHalf impulse\r\nThree quarters impulse\r\nFull impulse\r\nFull speed\r\nRed alert\r\nCondition red\r\nSelf destruct\r\nTerminate\r\nEnd program\r\nExit\r\nInstall voice (if you can't hear the computer)");
+                dialog.SetButton2("OK",
 
                  (senderAlert, args) =>
                  {
@@ -330,17 +330,17 @@ namespace StarTrekGameAndroid.GameScreens
                      (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
 
                  });
-                test.CancelEvent += (senderAlert, args) => this.Enabled = true;
-                test.Show();
+                dialog.CancelEvent += (senderAlert, args) => this.Enabled = true;
+                dialog.Show();
             }
             else if ((m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput.ToLower() == "install voice")
             {
                 (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput = "";
-                AlertDialog test = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity as Activity1).Create();
+                AlertDialog dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity as Activity1).Create();
                 this.Enabled = false;
-                test.SetTitle("Install computer voice");
-                test.SetMessage("Hello Captain,\r\n                If you would like to hear the ship's computer speak, please install the English (US) voice pack on your phone.");
-                test.SetButton("Install", (senderAlert, args) =>
+                dialog.SetTitle("Install computer voice");
+                dialog.SetMessage("Hello Captain,\r\n                If you would like to hear the ship's computer speak, please install the English (US) voice pack on your phone.");
+                dialog.SetButton("Install", (senderAlert, args) =>
                 {
                     (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
                     Intent installIntent = new Intent();
@@ -349,14 +349,14 @@ namespace StarTrekGameAndroid.GameScreens
                     this.Enabled = true;
                 });
 
-                test.SetButton2("Cancel", (senderAlert, args) =>
+                dialog.SetButton2("Cancel", (senderAlert, args) =>
                 {
                     (m_Game as StarTrekAndroidGame).GameSounds.ButtonSoundRandom();
                     this.Enabled = true;
                 });
-                test.CancelEvent += (senderAlert, args) => this.Enabled = true;
+                dialog.CancelEvent += (senderAlert, args) => this.Enabled = true;
 
-                test.Show();
+                dialog.Show();
             }
             else if ((m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput.ToLower() == "torpedoes" || (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput.ToLower() == "torpedo" || (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput.ToLower() == "load torpedoes")
             {

@@ -98,8 +98,8 @@ namespace StarTrekGameAndroid.Systems
             bool Collision = false;
             // Both counters count pixels with alpha 0: x over the collider's top row, cumulative
             // across columns, and y within the current column only.
-            int countOfAllNonTransparentPixelsx = 0;
-            int countOfAllNonTransparentPixelsy = 0;
+            int countOfTransparentPixelsX = 0;
+            int countOfTransparentPixelsY = 0;
             int width = i_Collided.Texture.Width;
             int height = i_Collided.Texture.Height;
             for (int i = 0; i < width; i++)
@@ -109,19 +109,19 @@ namespace StarTrekGameAndroid.Systems
 
                     if (i_CollidedPixels[i + (j * i_Collided.Texture.Width)].A != 0)
                     {
-                        Vector2 RocketPosition = i_Collided.Bounds.Location.ToVector2() + new Vector2(i, j);
+                        Vector2 CollidedPixelPosition = i_Collided.Bounds.Location.ToVector2() + new Vector2(i, j);
                         Vector2 CollidedPosition = i_Collided.Bounds.Location.ToVector2();
                         Vector2 ColliderPosition = i_Collider.Bounds.Location.ToVector2();
 
-                        int x = (int)RocketPosition.X - i_Collider.Bounds.Location.X;
-                        int y = (int)RocketPosition.Y - i_Collider.Bounds.Location.Y;
+                        int x = (int)CollidedPixelPosition.X - i_Collider.Bounds.Location.X;
+                        int y = (int)CollidedPixelPosition.Y - i_Collider.Bounds.Location.Y;
 
                         // The range tests come before the array read, so && stops before x or y
                         // can index outside the collider.
-                        if ((RocketPosition.X >= ColliderPosition.X &&
-                            RocketPosition.X < ColliderPosition.X + i_Collider.Width) &&
-                            (RocketPosition.Y >= ColliderPosition.Y &&
-                            RocketPosition.Y < ColliderPosition.Y + i_Collider.Height) &&
+                        if ((CollidedPixelPosition.X >= ColliderPosition.X &&
+                            CollidedPixelPosition.X < ColliderPosition.X + i_Collider.Width) &&
+                            (CollidedPixelPosition.Y >= ColliderPosition.Y &&
+                            CollidedPixelPosition.Y < ColliderPosition.Y + i_Collider.Height) &&
                             i_ColliderPixels[x + (y * i_Collider.Texture.Width)].A != 0)
                         {
                             Collision = true;
@@ -145,17 +145,17 @@ namespace StarTrekGameAndroid.Systems
             {
                 if (i_ColliderPixels[j].A == 0)
                 {
-                    countOfAllNonTransparentPixelsx++;
+                    countOfTransparentPixelsX++;
                 }
                 for (int k = 0; k < i_Collider.Texture.Height; k++)
                 {
                     if (i_ColliderPixels[j + (k * i_Collider.Texture.Width)].A == 0)
                     {
-                        countOfAllNonTransparentPixelsy++;
+                        countOfTransparentPixelsY++;
                     }
                 }
                 //once enough of the asteroid height and width are transparent the asteroids takes on updating all over its pixels.
-                if ((countOfAllNonTransparentPixelsy >= i_Collider.Texture.Height * i_HowMuchOfTheColliderHeightMakesDamage) && (countOfAllNonTransparentPixelsx >= i_Collider.Texture.Width * i_HowMuchOfTheColliderWidthMakesDamage))
+                if ((countOfTransparentPixelsY >= i_Collider.Texture.Height * i_HowMuchOfTheColliderHeightMakesDamage) && (countOfTransparentPixelsX >= i_Collider.Texture.Width * i_HowMuchOfTheColliderWidthMakesDamage))
                 {
                     if (i_ColliderBecomeInvisibleAfterCollision)
                     {
@@ -167,7 +167,7 @@ namespace StarTrekGameAndroid.Systems
                 }
                 // Only the y count restarts per column. Example: Height 64 with a height fraction
                 // of 0.25 needs 16 transparent pixels in one column.
-                countOfAllNonTransparentPixelsy = 0;
+                countOfTransparentPixelsY = 0;
             }
             return Collision;
         }

@@ -23,14 +23,14 @@ namespace StarTrekGameAndroid.GameObjects.Items
         private CollisionSystem m_CollisionSystem = new CollisionSystem();
         public StarTrekGameAndroid.Systems.RotatedRectangle m_AsteroidsRotatedRectangle;
         private RotatedRectangle m_ShipRotatedRectangle; 
-        private float m_TimePassed2 = 0;
-        private float m_TimePassed = 0;
+        private float m_BeamContactTime = 0;
+        private float m_TimeSinceImpactExplosion = 0;
         private bool impact = false;
         private float distanceBetweenShipToAsteroid = 0;
-        private float distanceBetweenShipToAsteroidInFloat = 0;
+        private float phaserScaleToAsteroid = 0;
         private bool isPhaserHittingAsteroid = false;
         private float m_BulletRotatedRectangleRefreshRate = 0;
-        private SpriteBatch m_AsteroidDSpriteBatch;
+        private SpriteBatch m_AsteroidSpriteBatch;
         public bool m_isContainsResource = false;
         public bool m_isDestroyedAndContainsResource = false;
         private int m_DilithiumType = 0;
@@ -57,7 +57,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
 
         protected override void LoadContent()
         {
-            m_AsteroidDSpriteBatch = new SpriteBatch(GraphicsDevice);
+            m_AsteroidSpriteBatch = new SpriteBatch(GraphicsDevice);
             base.LoadContent();
         }
 
@@ -65,7 +65,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         {
             if (disposing)
             {
-                m_AsteroidDSpriteBatch.Dispose();
+                m_AsteroidSpriteBatch.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -89,21 +89,21 @@ namespace StarTrekGameAndroid.GameObjects.Items
                                              + Math.Pow(((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Position.Y) - (Position.Y + (Height / 2)), 2));
                 // Dividing by the unscaled width gives the X scale that makes the beam exactly
                 // this long; for example 300 px over a 150 px texture gives a scale of 2.
-                distanceBetweenShipToAsteroidInFloat = distanceBetweenShipToAsteroid / (m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.WidthBeforeScale;
+                phaserScaleToAsteroid = distanceBetweenShipToAsteroid / (m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.WidthBeforeScale;
                 // The beam is only shortened, never lengthened, by an asteroid beyond its current
                 // reach.
                 if ((distanceBetweenShipToAsteroid) < ((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Width))
                 {
 
-                    (m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Scales = new Vector2(distanceBetweenShipToAsteroidInFloat, (float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y);
+                    (m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Scales = new Vector2(phaserScaleToAsteroid, (float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y);
 
                 }
-                m_TimePassed2 += (float)gameTime.ElapsedGameTime.TotalSeconds;
-                m_TimePassed += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                m_BeamContactTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
+                m_TimeSinceImpactExplosion += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
                 // The small impact explosion spawns at most once every 200 ms of beam contact;
                 // otherwise one would appear every frame.
-                if (m_TimePassed > 200)
+                if (m_TimeSinceImpactExplosion > 200)
                 {
                     (m_PlayScreen as PlayScreen).Add(new Explosion(m_Game, new Vector2(
                                                 (float)((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Position.X
@@ -111,13 +111,13 @@ namespace StarTrekGameAndroid.GameObjects.Items
                                                 (float)((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Position.Y
                                                  + (distanceBetweenShipToAsteroid) * Math.Sin((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Rotation)) - (((float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y * 53) / 2))
                                                 , new Vector2(1.0f), 18));
-                    m_TimePassed = 0;
+                    m_TimeSinceImpactExplosion = 0;
 
                 }
 
                 // It takes about 1.37 s of beam contact to break the asteroid; the timer is never
                 // reset here, so partial contact builds up over separate hits.
-                if (m_TimePassed2 > 1.37)
+                if (m_BeamContactTime > 1.37)
                 {
                     (m_Game as StarTrekAndroidGame).m_Score++;
                     // A score is sent online only while the Play Games client is connected; the
@@ -214,22 +214,22 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 if ((m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull < 35 && (m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull > 1)
                 {
                     (m_Game as StarTrekAndroidGame).GameSounds.RedAlertSound();
-                    int shakeItUp = m_Random.Next(1, 5);
-                    if (shakeItUp == 1)
+                    int warningPhrase = m_Random.Next(1, 5);
+                    if (warningPhrase == 1)
                     {
                         Activity1.textToSpeech.Speak("hull in critical condition.", Android.Speech.Tts.QueueMode.Flush, null);
                     }
-                    else if (shakeItUp == 2)
+                    else if (warningPhrase == 2)
                     {
                         Activity1.textToSpeech.Speak("hull breaches on decks 3, 4 and... 10.", Android.Speech.Tts.QueueMode.Flush, null);
 
                     }
-                    else if (shakeItUp == 3)
+                    else if (warningPhrase == 3)
                     {
                         Activity1.textToSpeech.Speak("all hands to escape pods.", Android.Speech.Tts.QueueMode.Flush, null);
 
                     }
-                    else if (shakeItUp == 4)
+                    else if (warningPhrase == 4)
                     {
                         Activity1.textToSpeech.Speak("main power is offline, switching to emergency power.", Android.Speech.Tts.QueueMode.Flush, null);
 
@@ -361,11 +361,11 @@ namespace StarTrekGameAndroid.GameObjects.Items
 
         public override void Draw(GameTime gameTime)
         {
-            m_AsteroidDSpriteBatch.Begin();
+            m_AsteroidSpriteBatch.Begin();
             // Adding half the size moves the draw point to the centre, which matches
             // RotationOrigin at the texture centre.
-            m_AsteroidDSpriteBatch.Draw(Texture, Vector2.Add(Position, new Vector2(Width / 2, Height / 2)), SourceRectangle, Color.White, Rotation, RotationOrigin, Scales, SpriteEffects.None, 0);
-            m_AsteroidDSpriteBatch.End();
+            m_AsteroidSpriteBatch.Draw(Texture, Vector2.Add(Position, new Vector2(Width / 2, Height / 2)), SourceRectangle, Color.White, Rotation, RotationOrigin, Scales, SpriteEffects.None, 0);
+            m_AsteroidSpriteBatch.End();
         }
     }
 }

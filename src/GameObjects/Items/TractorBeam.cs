@@ -20,7 +20,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
         private GameScreen m_PlayScreen;
         public RotatedRectangle m_TractorBeamRotatedRectangle;
         private float m_AngleL;
-        private Vector2 InitialPosition = new Vector2(0);
+        private Vector2 InitialDirection = new Vector2(0);
         public float m_FireDirection;
         private float stretch_factor = 0;
         private double angle;
@@ -84,7 +84,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
             // direction, then clears the flag.
             if ((i_Shooter as EnterpriseD).isFiringBeam == true)
             {
-                InitialPosition = i_BulletDirection;
+                InitialDirection = i_BulletDirection;
                 (i_Shooter as EnterpriseD).isFiringBeam = false;
             }
             // Direction angle in radians from the touch vector, in screen coordinates where Y
@@ -120,7 +120,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
             // appears already pointing the right way.
             if (i_TimePassed <= (250))
             {
-                InitialPosition = i_BulletDirection;
+                InitialDirection = i_BulletDirection;
                 Visible = false;
                 Rotation = m_FireDirection;
                 return;
