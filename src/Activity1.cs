@@ -77,7 +77,7 @@ namespace StarTrekGameAndroid
             lang = Locale.English;
             textToSpeech.SetLanguage(lang);
             textToSpeech.SetPitch(0.78f);
-            textToSpeech.SetSpeechRate((float)1.4);
+            textToSpeech.SetSpeechRate(1.4f);
             // Runs the game until it exits, so it comes last: the speech engine is ready for it.
             game.Run();
         }

@@ -82,10 +82,9 @@ namespace StarTrekGameAndroid
         {
             // Needs GraphicsDevice, so call only after Initialize. Example: a 1280 x 800 viewport
             // gives (0.5, 0.5556).
-            float ScaleX = (float)GraphicsDevice.Viewport.Width / (float)m_OriginalGraphicWidthResolution;
-            float ScaleY = (float)GraphicsDevice.Viewport.Height / (float)m_OriginalGraphicHeightResolution;
-            Vector2 ScaleToResolution = new Vector2(ScaleX, ScaleY);
-            return ScaleToResolution;
+            float ScaleX = (float)GraphicsDevice.Viewport.Width / m_OriginalGraphicWidthResolution;
+            float ScaleY = (float)GraphicsDevice.Viewport.Height / m_OriginalGraphicHeightResolution;
+            return new Vector2(ScaleX, ScaleY);
         }
 
         protected override void LoadContent()

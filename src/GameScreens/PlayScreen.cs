@@ -147,10 +147,10 @@ namespace StarTrekGameAndroid.GameScreens
             
            
             
-            TouchTwinStick.maxLeftThumbstickDistance = 1*(float)1;
+            TouchTwinStick.maxLeftThumbstickDistance = 1f;
             // The right stick's travel is 220 pixels scaled by the horizontal resolution factor.
             // For example, a factor of 1.5 gives 330.
-            TouchTwinStick.maxRightThumbstickDistance = (float)220 *(float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().X;
+            TouchTwinStick.maxRightThumbstickDistance = 220 * (m_Game as StarTrekAndroidGame).scaleToScreenResolution().X;
             TouchTwinStick.LeftThumbstickCenter = new Vector2(m_HelmControls.Width / 2, m_HelmControls.Height / 2);
             TouchTwinStick.RightThumbstickCenter = new Vector2(m_WeaponControls.Position.X + (m_WeaponControls.Width / 2), m_WeaponControls.Position.Y + m_WeaponControls.Height / 2);
         
@@ -262,7 +262,7 @@ namespace StarTrekGameAndroid.GameScreens
                 if (Activity1.googleapiclient.IsConnected)
                 {
                     Intent it = Android.Gms.Games.GamesClass.Leaderboards.GetLeaderboardIntent(Activity1.googleapiclient, "YOUR_LEADERBOARD_ID", 2, 0);
-                    ((Microsoft.Xna.Framework.Game.Activity as Activity1)).StartActivityForResult(it, 9002);
+                    Microsoft.Xna.Framework.Game.Activity.StartActivityForResult(it, 9002);
 
                 }
                 else
@@ -270,7 +270,7 @@ namespace StarTrekGameAndroid.GameScreens
                     // The screen is disabled while the dialog is open, and each button turns it
                     // back on, as does dismissing the dialog without pressing a button.
                     this.Enabled = false;
-                    AlertDialog dialog = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
+                    AlertDialog dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity).Create();
                     dialog.SetTitle("Not Connected");
                     dialog.SetMessage("You must be logged in with google in order to view leaderboard and achievements.");
 
@@ -304,8 +304,8 @@ namespace StarTrekGameAndroid.GameScreens
                 {
                     Multiplayer m = (Multiplayer)multiplayer;
                     (m_Game as StarTrekAndroidGame).m_MainActivity.m_Multiplayer = m_Multiplayer = m;
-                    (multiplayer as Multiplayer).m_Game = this.m_Game;
-                    (multiplayer as Multiplayer).m_PlayScreen = this;
+                    m.m_Game = this.m_Game;
+                    m.m_PlayScreen = this;
                     m.invitePlayers();
                 };
                 Intent it = new Intent((base.Game as StarTrekAndroidGame).m_MainActivity, typeof(Multiplayer));
@@ -319,7 +319,7 @@ namespace StarTrekGameAndroid.GameScreens
             {
                 this.Enabled = false;
                 (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput = "";
-                AlertDialog dialog = new AlertDialog.Builder((Microsoft.Xna.Framework.Game.Activity as Activity1)).Create();
+                AlertDialog dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity).Create();
                 dialog.SetTitle("Voice Commands");
                 dialog.SetMessage("Leaderboard\r\nScores\r\nDamage report\r\nReport\r\nSwitch weapon\r\nPhasers\r\nCharge phasers\r\nTorpedoes\r\nTorpedo\r\nLoad torpedoes\r\nTractor beam\r\nLow speed\r\nOne third impulse\r\nHalf impulse\r\nThree quarters impulse\r\nFull impulse\r\nFull speed\r\nRed alert\r\nCondition red\r\nSelf destruct\r\nTerminate\r\nEnd program\r\nExit\r\nInstall voice (if you can't hear the computer)");
                 dialog.SetButton2("OK",
@@ -336,7 +336,7 @@ namespace StarTrekGameAndroid.GameScreens
             else if ((m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput.ToLower() == "install voice")
             {
                 (m_Game as StarTrekAndroidGame).m_MainActivity.m_textInput = "";
-                AlertDialog dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity as Activity1).Create();
+                AlertDialog dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity).Create();
                 this.Enabled = false;
                 dialog.SetTitle("Install computer voice");
                 dialog.SetMessage("Hello Captain,\r\n                If you would like to hear the ship's computer speak, please install the English (US) voice pack on your phone.");

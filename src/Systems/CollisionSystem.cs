@@ -110,7 +110,6 @@ namespace StarTrekGameAndroid.Systems
                     if (i_CollidedPixels[i + (j * i_Collided.Texture.Width)].A != 0)
                     {
                         Vector2 CollidedPixelPosition = i_Collided.Bounds.Location.ToVector2() + new Vector2(i, j);
-                        Vector2 CollidedPosition = i_Collided.Bounds.Location.ToVector2();
                         Vector2 ColliderPosition = i_Collider.Bounds.Location.ToVector2();
 
                         int x = (int)CollidedPixelPosition.X - i_Collider.Bounds.Location.X;

@@ -109,7 +109,7 @@ namespace StarTrekGameAndroid.Systems
             Intent intent = GamesClass.RealTimeMultiplayer.
                     GetSelectOpponentsIntent(Activity1.googleapiclient, 1, 3);
            
-                                    ((Activity)(Microsoft.Xna.Framework.Game.Activity as StarTrekGameAndroid.Activity1)).StartActivityForResult(intent, RC_SELECT_PLAYERS);
+                                    Microsoft.Xna.Framework.Game.Activity.StartActivityForResult(intent, RC_SELECT_PLAYERS);
             }
 
 
@@ -138,7 +138,6 @@ namespace StarTrekGameAndroid.Systems
                     return;
                 }
                 // get the invitee list
-                Bundle extras = data.Extras;
                 // Player IDs of the opponents picked in the select-players UI.
                 IList<String> invitees = data.GetStringArrayListExtra(Android.Gms.Games.GamesClass.ExtraPlayerIds);
 
@@ -187,7 +186,7 @@ namespace StarTrekGameAndroid.Systems
                 {
                     // (start game)
                     mWaitingRoomFinishedFromCode = true;
-                    ((Activity)(Microsoft.Xna.Framework.Game.Activity as StarTrekGameAndroid.Activity1)).FinishActivity(RC_WAITING_ROOM);
+                    Microsoft.Xna.Framework.Game.Activity.FinishActivity(RC_WAITING_ROOM);
                     startGame();
                 }
                 else if (response == Result.Canceled)
@@ -210,7 +209,7 @@ namespace StarTrekGameAndroid.Systems
         
         {
             (m_Game as StarTrekAndroidGame).m_Score = 10000;
-            ((Activity)(m_Game as StarTrekAndroidGame).m_MainActivity).Finish();
+            (m_Game as StarTrekAndroidGame).m_MainActivity.Finish();
         }
 
         /// <summary>
@@ -229,7 +228,6 @@ namespace StarTrekGameAndroid.Systems
         // Called when we receive a real-time message from the network.
         public void onRealTimeMessageReceived(RealTimeMessage rtm)
         {
-            var buf = rtm.GetMessageData();
         }
         // returns whether there are enough players to start the game
         bool shouldStartGame(IRoom room)
@@ -364,8 +362,6 @@ namespace StarTrekGameAndroid.Systems
 
         public void OnRealTimeMessageReceived(RealTimeMessage message)
         {
-            var data = message.GetMessageData();
-            var sender = message.SenderParticipantId;
         }
 
         public void onInvitationReceived(Android.Gms.Games.MultiPlayer.IInvitation invitation)
@@ -488,7 +484,7 @@ namespace StarTrekGameAndroid.Systems
             // show waiting room UI:
             mWaitingRoomFinishedFromCode = false;
             Intent i = GamesClass.RealTimeMultiplayer.GetWaitingRoomIntent(Activity1.googleapiclient, room, int.MaxValue);
-            ((Activity)(Microsoft.Xna.Framework.Game.Activity as StarTrekGameAndroid.Activity1)).StartActivityForResult(i, RC_WAITING_ROOM);
+            Microsoft.Xna.Framework.Game.Activity.StartActivityForResult(i, RC_WAITING_ROOM);
         }
 
         public void OnLeftRoom(int statusCode, string roomId)
@@ -523,7 +519,7 @@ namespace StarTrekGameAndroid.Systems
             // int.MaxValue as the minimum to start makes the waiting room return Ok only once
             // every participant is connected.
             Intent i = GamesClass.RealTimeMultiplayer.GetWaitingRoomIntent(Activity1.googleapiclient, room, int.MaxValue);
-            ((Activity)(Microsoft.Xna.Framework.Game.Activity as StarTrekGameAndroid.Activity1)).StartActivityForResult(i, RC_WAITING_ROOM);
+            Microsoft.Xna.Framework.Game.Activity.StartActivityForResult(i, RC_WAITING_ROOM);
         }
     }
 }

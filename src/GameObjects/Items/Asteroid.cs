@@ -95,7 +95,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 if ((distanceBetweenShipToAsteroid) < ((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Width))
                 {
 
-                    (m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Scales = new Vector2(phaserScaleToAsteroid, (float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y);
+                    (m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Scales = new Vector2(phaserScaleToAsteroid, (m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y);
 
                 }
                 m_BeamContactTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -107,9 +107,9 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 {
                     (m_PlayScreen as PlayScreen).Add(new Explosion(m_Game, new Vector2(
                                                 (float)((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Position.X
-                                                + (distanceBetweenShipToAsteroid) * Math.Cos((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Rotation)) - (((float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().X * 56) / 2),
+                                                + (distanceBetweenShipToAsteroid) * Math.Cos((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Rotation)) - (((m_Game as StarTrekAndroidGame).scaleToScreenResolution().X * 56) / 2),
                                                 (float)((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Position.Y
-                                                 + (distanceBetweenShipToAsteroid) * Math.Sin((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Rotation)) - (((float)(m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y * 53) / 2))
+                                                 + (distanceBetweenShipToAsteroid) * Math.Sin((m_PlayScreen as PlayScreen).m_EnterpriseD.m_PhaserArray.Rotation)) - (((m_Game as StarTrekAndroidGame).scaleToScreenResolution().Y * 53) / 2))
                                                 , new Vector2(1.0f), 18));
                     m_TimeSinceImpactExplosion = 0;
 
@@ -124,7 +124,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                     // local score still goes up when it is not.
                     if (Activity1.googleapiclient.IsConnected)
                     {
-                        Android.Gms.Games.GamesClass.Leaderboards.SubmitScore(Activity1.googleapiclient, "YOUR_LEADERBOARD_ID", (long)(m_Game as StarTrekAndroidGame).m_Score);
+                        Android.Gms.Games.GamesClass.Leaderboards.SubmitScore(Activity1.googleapiclient, "YOUR_LEADERBOARD_ID", (m_Game as StarTrekAndroidGame).m_Score);
 
                     }
                     m_PlayScreen.Add(new Explosion(m_Game, Position, new Vector2(3), 80));
@@ -137,7 +137,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 }
 
                 //Asteroid Bouncing Off shots.
-                Velocity += Vector2.Normalize(new Vector2((TouchTwinStick.RightThumbstick.X), (TouchTwinStick.RightThumbstick.Y))) * (m_Game as StarTrekAndroidGame).scaleToScreenResolution() / (new Vector2(Width, Height) / (m_Game as StarTrekAndroidGame).scaleToScreenResolution()) * 3;
+                Velocity += Vector2.Normalize(TouchTwinStick.RightThumbstick) * (m_Game as StarTrekAndroidGame).scaleToScreenResolution() / (new Vector2(Width, Height) / (m_Game as StarTrekAndroidGame).scaleToScreenResolution()) * 3;
 
             }
 
@@ -147,7 +147,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                     && Visible && (m_PlayScreen as PlayScreen).m_EnterpriseD.m_TractorBeam.Visible)
             {
                 //Pulling The dilithium
-                    Velocity += Vector2.Normalize(new Vector2((-TouchTwinStick.RightThumbstick.X), (-TouchTwinStick.RightThumbstick.Y))) * (m_Game as StarTrekAndroidGame).scaleToScreenResolution() / (new Vector2(Width, Height) / (m_Game as StarTrekAndroidGame).scaleToScreenResolution()) * 2;
+                    Velocity += Vector2.Normalize(-TouchTwinStick.RightThumbstick) * (m_Game as StarTrekAndroidGame).scaleToScreenResolution() / (new Vector2(Width, Height) / (m_Game as StarTrekAndroidGame).scaleToScreenResolution()) * 2;
                 //Picking The dilithium
                 if (m_isDestroyedAndContainsResource && m_AsteroidsRotatedRectangle.Intersects((m_PlayScreen as PlayScreen).m_EnterpriseD.m_ShipRotatedRectangle)
                     && Visible && (m_PlayScreen as PlayScreen).m_EnterpriseD.Visible)
@@ -170,7 +170,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                         {
                             (m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull += (float)(100.00/3.0);
                             (m_PlayScreen as PlayScreen).m_HullMeter.Scales =
-                                    new Vector2((float)((m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull / 100), 1) *
+                                    new Vector2((m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull / 100, 1) *
                                     (m_Game as StarTrekAndroidGame).scaleToScreenResolution();
                             Activity1.textToSpeech.Speak("Hull damage repaired.", Android.Speech.Tts.QueueMode.Flush, null);
                         }
@@ -199,7 +199,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 //Damage the ship
                 (m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull -= (float)(100.00/3.0);
                 (m_PlayScreen as PlayScreen).m_HullMeter.Scales = 
-                    new Vector2((float) ((m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull / 100), 1) * 
+                    new Vector2((m_PlayScreen as PlayScreen).m_EnterpriseD.m_Hull / 100, 1) * 
                     (m_Game as StarTrekAndroidGame).scaleToScreenResolution();
 
                 (m_PlayScreen).Add(new Explosion(m_Game, Position, new Vector2(3), 80));
@@ -250,7 +250,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 (m_Game as StarTrekAndroidGame).m_Score++;
                 if (Activity1.googleapiclient.IsConnected)
                 {
-                    Android.Gms.Games.GamesClass.Leaderboards.SubmitScore(Activity1.googleapiclient, "YOUR_LEADERBOARD_ID", (long)(m_Game as StarTrekAndroidGame).m_Score);
+                    Android.Gms.Games.GamesClass.Leaderboards.SubmitScore(Activity1.googleapiclient, "YOUR_LEADERBOARD_ID", (m_Game as StarTrekAndroidGame).m_Score);
 
                 }
                 m_PlayScreen.Add(new Explosion(m_Game, Position, new Vector2(3), 80));

@@ -88,14 +88,14 @@ namespace StarTrekGameAndroid.GameObjects.Items
                 // the aim.
                 Rotation = MathHelper.Lerp(Rotation, m_FireDirection, 0.013f);
 
-                m_PhaserStartPoint.Position = new Vector2((float)(Position.X - m_PhaserStartPoint.Width / 2), (float)Position.Y);
+                m_PhaserStartPoint.Position = new Vector2(Position.X - m_PhaserStartPoint.Width / 2, Position.Y);
                 m_PhaserStartPoint.RotationOrigin = new Vector2(m_PhaserStartPoint.Width / 2, m_PhaserStartPoint.Height / 2);
                 m_PhaserStartPoint.Rotation = Rotation;
             }
 
             // Moves out from the ship centre along its heading, then out along the beam's own
             // heading, each by Height/3.4.
-            Position = new Vector2(i_Shooter.Position.X, i_Shooter.Position.Y) + vecRotate(new Vector2(i_Shooter.Height / 3.4f, 0), i_Shooter.Rotation) + vecRotate(new Vector2(i_Shooter.Height / 3.4f, 0), Rotation);
+            Position = i_Shooter.Position + vecRotate(new Vector2(i_Shooter.Height / 3.4f, 0), i_Shooter.Rotation) + vecRotate(new Vector2(i_Shooter.Height / 3.4f, 0), Rotation);
 
         }
 

@@ -61,9 +61,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
 
             // Touches are read again here: a touch in the right half of the weapon controls
             // reverses the shot.
-            TouchCollection tcl = TouchPanel.GetState();
-
-            foreach (TouchLocation t in tcl)
+            foreach (TouchLocation t in TouchPanel.GetState())
             {
                 if (t.Position.X > (m_PlayScreen as PlayScreen).m_WeaponControls.Position.X + (m_PlayScreen as PlayScreen).m_WeaponControls.Width / 2 &&
                     t.Position.X < (m_PlayScreen as PlayScreen).m_WeaponControls.Position.X + (m_PlayScreen as PlayScreen).m_WeaponControls.Width &&

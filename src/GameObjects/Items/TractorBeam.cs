@@ -89,7 +89,7 @@ namespace StarTrekGameAndroid.GameObjects.Items
             }
             // Direction angle in radians from the touch vector, in screen coordinates where Y
             // grows downward.
-            m_FireDirection = -(float)Math.Atan2(-i_BulletDirection.Y, (double)i_BulletDirection.X);
+            m_FireDirection = -(float)Math.Atan2(-i_BulletDirection.Y, i_BulletDirection.X);
             // Rotation is wrapped to 0..2pi before the target is compared against it.
             if (Rotation < 0)
             {

@@ -13,9 +13,8 @@ namespace InvadersAndroidGame.GameObjects.Systems
         public static InterstitialAd ConstructFullPageAd(Context con, string UnitID)
         {
             InterstitialAd FinalAd;
-            string AdmobID = UnitID;
             FinalAd = new InterstitialAd(con);
-            FinalAd.AdUnitId = AdmobID;
+            FinalAd.AdUnitId = UnitID;
             return FinalAd;
 
         }
